@@ -9,9 +9,9 @@ namespace PaperTrading.Plugin
     {
         private static MethodInfo getFactoryMethod(Type[] signature)
         {
-            // The engine DLL is loaded from the host executable's folder and not from this
+            // The engine DLL is loaded from the host program's folder and not from this
             // plugin's own folder.
-            var executable_path = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            var executable_path = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             var assm = Assembly.LoadFrom(executable_path + "\\PaperTradingEngine.dll");
             var factory_type = assm.GetType("PaperTrading.Engine.Factory");
             // Picks the Create overload by parameter types. When no overload matches, this returns

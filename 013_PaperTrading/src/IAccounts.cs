@@ -1,0 +1,6 @@
+namespace PaperTrading
+{
+    public interface IAccounts : ICollection<Account>, IQueryProcessor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PaperTrading
+{
+    public interface IOrders : ICollection<Order>, IQueryProcessor
+    {
+    }
+}

@@ -1,0 +1,150 @@
+// Stand-in for the trading platform (the host), which is not available here: it creates a plug-in
+// as COM would, by ProgId, CLSID or class name, plays the host's side of its interfaces by
+// printing every call it receives, and turns typed commands into the host's calls.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+namespace Host
+{
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.WriteLine("usage: Host.exe <ProgId | CLSID | class name>");
+                return 1;
+            }
+            object plugin = CreateObject(args[0]);
+            if (plugin == null)
+            {
+                Console.WriteLine("no class found for " + args[0]);
+                return 1;
+            }
+            var session = Session.For(plugin, Console.Out);
+            string line;
+            while ((line = Console.ReadLine()) != null && session.Execute(line))
+            {
+            }
+            try
+            {
+                session.Close();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("error: " + ex.GetType().Name + ": " + ex.Message);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Creates the class whose ProgId, Guid or full name is the given name, from the assemblies
+        /// in the host program's folder.
+        /// </summary>
+        public static object CreateObject(string name)
+        {
+            Guid clsid;
+            bool by_guid = Guid.TryParse(name, out clsid);
+            foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            {
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
+                foreach (var type in types.Where(t => t.IsClass && !t.IsAbstract))
+                {
+                    var prog_id = type.GetCustomAttribute<ProgIdAttribute>();
+                    var guid = type.GetCustomAttribute<GuidAttribute>();
+                    if (type.FullName == name || (prog_id != null && prog_id.Value == name)
+                        || (by_guid && guid != null && Guid.Parse(guid.Value) == clsid))
+                        return Activator.CreateInstance(type);
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The host's side of one created object: takes typed commands, one a line.
+    /// </summary>
+    public abstract class Session
+    {
+        protected readonly TextWriter Out;
+
+        protected Session(TextWriter output)
+        {
+            Out = output;
+        }
+
+        public static Session For(object plugin, TextWriter output)
+        {
+            if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPlugin)
+                return new TradingHost((ATPluginInterfaceInterop.MTPA_ITradingPlugin)plugin, output);
+            throw new ArgumentException("the host has no part for " + plugin.GetType().FullName);
+        }
+
+        /// <summary>Runs one command line; false ends the session.</summary>
+        public bool Execute(string line)
+        {
+            var words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return true;
+            if (words[0] == "quit")
+                return false;
+            try
+            {
+                if (!Run(words[0], words.Skip(1).ToArray()))
+                    Print("unknown command: " + words[0]);
+            }
+            catch (Exception ex)
+            {
+                var inner = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+                Print("error: " + inner.GetType().Name + ": " + inner.Message);
+            }
+            return true;
+        }
+
+        protected abstract bool Run(string command, string[] args);
+
+        public virtual void Close()
+        {
+        }
+
+        protected void Print(string text)
+        {
+            lock (Out)
+                Out.WriteLine(text);
+        }
+
+        /// <summary>Prints a call the host received, with its values.</summary>
+        protected void Call(string name, params object[] values)
+        {
+            Print("<- " + name + "(" + string.Join(", ", values.Select(Show)) + ")");
+        }
+
+        protected static string Show(object value)
+        {
+            if (value == null) return "null";
+            if (value is string) return "\"" + value + "\"";
+            if (value is byte[]) return "bytes[" + ((byte[])value).Length + "]";
+            if (value is Array) return "[" + string.Join(", ", ((Array)value).Cast<object>().Select(Show)) + "]";
+            var type = value.GetType();
+            if (type.IsValueType && !type.IsPrimitive && !type.IsEnum && type != typeof(DateTime) && type != typeof(decimal))
+                return "{" + string.Join(", ", type.GetFields().Select(f => f.Name + "=" + Show(f.GetValue(value)))) + "}";
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using ATPluginInterfaceInterop;
+
+namespace Host
+{
+    /// <summary>
+    /// The host's side of a trading plug-in: its events, its parameters store for the property
+    /// window, and the commands that make the host's calls.
+    /// </summary>
+    public class TradingHost : Session, MTPA_HOST_ITradingPluginEvents3, MTPA_HOST_ITradingPlugin
+    {
+        /// <summary>The host's quotes, under the data feed name the paper trading plug-in uses by default.</summary>
+        public static readonly QuoteFeed Quotes = new QuoteFeed();
+
+        static TradingHost()
+        {
+            PaperTrading.Engine.Factory.DataFeeds["IQFeed"] = Quotes;
+        }
+
+        readonly MTPA_ITradingPlugin m_plugin;
+        object m_connection_params;
+        object m_additional_params;
+
+        public TradingHost(MTPA_ITradingPlugin plugin, TextWriter output) : base(output)
+        {
+            m_plugin = plugin;
+            m_plugin.Initialize(this);
+        }
+
+        public override void Close()
+        {
+            m_plugin.Uninitialize();
+        }
+
+        protected override bool Run(string command, string[] a)
+        {
+            var plugin3 = m_plugin as MTPA_ITradingPlugin3;
+            switch (command)
+            {
+                case "props":
+                    Print("ShowProperties -> " + ShowProperties());
+                    break;
+                case "connect":
+                    m_plugin.Connect(m_connection_params);
+                    break;
+                case "disconnect":
+                    m_plugin.Disconnect();
+                    break;
+                case "accounts":
+                    var info = (MTPA_ITradingPluginInfo2)m_plugin;
+                    Print("Accounts " + Show(info.Accounts) + " AccountNames " + Show(info.AccountNames));
+                    break;
+                case "quote":
+                    Quotes.Quote(a[0], Number(a[1]), Number(a[2]), Number(a[3]));
+                    break;
+                case "subscribe":
+                    ((MTPA_ITradingPluginSymbology)m_plugin).SubscribeToRT(a[0]);
+                    break;
+                case "unsubscribe":
+                    ((MTPA_ITradingPluginSymbology)m_plugin).UnsubscribeFromRT(a[0]);
+                    break;
+                case "place":
+                    Print("PlaceOrder -> " + plugin3.PlaceOrder(0, a[3], Option(a, "account"), m_additional_params, Order(a)));
+                    break;
+                case "modify":
+                    var order = new MTPA_SOrder3 { Quantity = int.Parse(a[1]), LimitPrice = Number(Option(a, "limit") ?? "0"), StopPrice = Number(Option(a, "stop") ?? "0") };
+                    ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, int.Parse(a[0]), Option(a, "symbol"), Option(a, "account"), m_additional_params, order,
+                        MTPA_ModifiableOrderFields.fQty | MTPA_ModifiableOrderFields.fPrice);
+                    break;
+                case "cancel":
+                    m_plugin.CancelOrder(0, int.Parse(a[0]));
+                    break;
+                case "position":
+                    plugin3.RequestMarketPosition(a[0]);
+                    break;
+                case "update":
+                    plugin3.RequestUpdates(a[0] == "accounts" ? MTPA_UpdatableItems.UI_Accounts
+                        : a[0] == "positions" ? MTPA_UpdatableItems.UI_OpenPositions : MTPA_UpdatableItems.UI_WorkingOrders);
+                    break;
+                case "info":
+                    var symbology = (MTPA_ITradingPluginSymbology3)m_plugin;
+                    var symbol_info = symbology.get_MCSymbolInfo(a[0]);
+                    Print("get_MCSymbolInfo -> " + Show(symbol_info));
+                    Print("get_BrokerSymbolName -> " + symbology.get_BrokerSymbolName(symbol_info));
+                    break;
+                default:
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// As the host does: creates the property window by the CLSID the plug-in reports, sets the
+        /// defaults, then shows it. A cancelled window comes back as a COM error.
+        /// </summary>
+        public bool ShowProperties()
+        {
+            var window = Program.CreateObject(((MTPA_ITradingPluginInfo)m_plugin).PropertyWindowCLSID.Trim('{', '}'));
+            try
+            {
+                var window2 = window as MTPA_ITradingPluginPropertiesWindow2;
+                if (window2 != null)
+                {
+                    Print("SetDefaultProperties -> " + window2.SetDefaultProperties(this, new MTPA_MCSymbolInfo2()));
+                    return window2.ShowProperties(0, this, new MTPA_MCSymbolInfo2());
+                }
+                var window1 = (MTPA_ITradingPluginPropertiesWindow)window;
+                Print("SetDefaultProperties -> " + window1.SetDefaultProperties(this, new MTPA_MCSymbolInfo()));
+                return window1.ShowProperties(0, this, new MTPA_MCSymbolInfo());
+            }
+            catch (COMException ex)
+            {
+                Print("ShowProperties cancelled, HRESULT " + ex.ErrorCode);
+                return false;
+            }
+        }
+
+        /// <summary>place buy|sell market|limit|stop|stoplimit QTY SYMBOL [limit=P] [stop=P] [account=A]</summary>
+        static MTPA_SOrder3 Order(string[] a)
+        {
+            return new MTPA_SOrder3
+            {
+                Action = a[0] == "buy" ? MTPA_OrdrActn.eMTPA_OA_Buy : MTPA_OrdrActn.eMTPA_OA_Sell,
+                Category = a[1] == "limit" ? MTPA_OrdrCtgry.eMTPA_OC_Limit : a[1] == "stop" ? MTPA_OrdrCtgry.eMTPA_OC_Stop
+                    : a[1] == "stoplimit" ? MTPA_OrdrCtgry.eMTPA_OC_StopLimit : MTPA_OrdrCtgry.eMTPA_OC_Market,
+                Type = MTPA_OrdrType.eMTPA_OT_Entry,
+                Quantity = int.Parse(a[2]),
+                LimitPrice = Number(Option(a, "limit") ?? "0"),
+                StopPrice = Number(Option(a, "stop") ?? "0"),
+                TIFType = MTPA_OrdrTimeInForce.eMTPA_TIF_DAY,
+                FromEntryID = -1
+            };
+        }
+
+        static string Option(string[] a, string name)
+        {
+            return a.Where(w => w.StartsWith(name + "=")).Select(w => w.Substring(name.Length + 1)).FirstOrDefault();
+        }
+
+        static double Number(string text)
+        {
+            return double.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        #region MTPA_HOST_ITradingPlugin
+        public object ConnectionParams
+        {
+            get { return m_connection_params; }
+            set { Call("set ConnectionParams", value); m_connection_params = value; }
+        }
+
+        public object TraderAdditionalParams
+        {
+            get { return m_additional_params; }
+            set { Call("set TraderAdditionalParams", value); m_additional_params = value; }
+        }
+
+        public object Plugin { get { return m_plugin; } }
+        #endregion
+
+        #region MTPA_HOST_ITradingPluginEvents3
+        public void OnRealTime(string BrokerSymbolName, MTPA_RTPriceType PriceType, double Price) { Call("OnRealTime", BrokerSymbolName, PriceType, Price); }
+        public void OnMessage(MTPA_MessageType Type, MTPA_ErrorCodes Code, string Message) { Call("OnMessage", Type, Code, Message); }
+        public void OnConnectionState(MTPA_ConnectionState State, string Text) { Call("OnConnectionState", State, Text); }
+        public void OnAccountUpdates(string Account, MTPA_AccountAttribites Attribute, double Value) { Call("OnAccountUpdates", Account, Attribute, Value); }
+        public void OnAccountUpdatesEx(string Account, string Attribute, string Value) { Call("OnAccountUpdatesEx", Account, Attribute, Value); }
+        public void OnPositionUpdates(string BrokerSymbolName, string Account, MTPA_PositionAttribites Attribute, double Value) { Call("OnPositionUpdates", BrokerSymbolName, Account, Attribute, Value); }
+        public void OnPositionUpdates2(string BrokerSymbolName, string Account, MTPA_PositionAttribites Attribute, double Value, string Currency) { Call("OnPositionUpdates2", BrokerSymbolName, Account, Attribute, Value, Currency); }
+        public void OnMarketPosition(string BrokerSymbolName, string Account, int MarketPosition, double AvgPrice) { Call("OnMarketPosition", BrokerSymbolName, Account, MarketPosition, AvgPrice); }
+        public void OnOrderState(string BrokerSymbolName, string Account, int OrderID, MTPA_SOrder3 Order, MTPA_OrdrsStatus Status,
+            int Filled, double AvgFillPrice, double LastFillPrice, string BrokerOrderID, string Report)
+        {
+            Call("OnOrderState", BrokerSymbolName, Account, OrderID, Order.Action, Order.Category, Order.Quantity, Status, Filled, AvgFillPrice, LastFillPrice, BrokerOrderID, Report);
+        }
+        #endregion
+    }
+}
