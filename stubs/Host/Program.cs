@@ -60,7 +60,7 @@ namespace Host
                 {
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
-                catch (BadImageFormatException)
+                catch (Exception)
                 {
                     continue;
                 }
