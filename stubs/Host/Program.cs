@@ -84,6 +84,9 @@ namespace Host
     {
         protected readonly TextWriter Out;
 
+        /// <summary>The text of the command line after its first word.</summary>
+        protected string Rest { get; private set; }
+
         protected Session(TextWriter output)
         {
             Out = output;
@@ -93,6 +96,8 @@ namespace Host
         {
             if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPlugin)
                 return new TradingHost((ATPluginInterfaceInterop.MTPA_ITradingPlugin)plugin, output);
+            if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPluginPropertiesWindow2)
+                return new PropertiesHost((ATPluginInterfaceInterop.MTPA_ITradingPluginPropertiesWindow2)plugin, output);
             throw new ArgumentException("the host has no part for " + plugin.GetType().FullName);
         }
 
@@ -104,6 +109,7 @@ namespace Host
                 return true;
             if (words[0] == "quit")
                 return false;
+            Rest = line.Trim().Substring(words[0].Length).Trim();
             try
             {
                 if (!Run(words[0], words.Skip(1).ToArray()))

@@ -1,0 +1,62 @@
+using System.IO;
+using System.Runtime.InteropServices;
+using ATPluginInterfaceInterop;
+
+namespace Host
+{
+    /// <summary>
+    /// The host's side of a trading plug-in's property window created on its own: the parameters
+    /// the host keeps for the plug-in, and the window's calls.
+    /// </summary>
+    public class PropertiesHost : Session, MTPA_HOST_ITradingPlugin
+    {
+        readonly MTPA_ITradingPluginPropertiesWindow2 m_window;
+        object m_connection_params;
+        object m_additional_params;
+
+        public PropertiesHost(MTPA_ITradingPluginPropertiesWindow2 window, TextWriter output) : base(output)
+        {
+            m_window = window;
+        }
+
+        protected override bool Run(string command, string[] a)
+        {
+            switch (command)
+            {
+                case "params":
+                    ConnectionParams = Rest;
+                    break;
+                case "defaults":
+                    Print("SetDefaultProperties -> " + m_window.SetDefaultProperties(this, new MTPA_MCSymbolInfo2()));
+                    break;
+                case "props":
+                    try
+                    {
+                        Print("ShowProperties -> " + m_window.ShowProperties(0, this, new MTPA_MCSymbolInfo2()));
+                    }
+                    catch (COMException ex)
+                    {
+                        Print("ShowProperties cancelled, HRESULT " + ex.ErrorCode);
+                    }
+                    break;
+                default:
+                    return false;
+            }
+            return true;
+        }
+
+        public object ConnectionParams
+        {
+            get { return m_connection_params; }
+            set { Call("set ConnectionParams", value); m_connection_params = value; }
+        }
+
+        public object TraderAdditionalParams
+        {
+            get { return m_additional_params; }
+            set { Call("set TraderAdditionalParams", value); m_additional_params = value; }
+        }
+
+        public object Plugin { get { return null; } }
+    }
+}
