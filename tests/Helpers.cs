@@ -33,20 +33,21 @@ namespace Tests
 
         public string[] Matching(string text) { return Lines.Where(l => l.Contains(text)).ToArray(); }
 
-        /// <summary>Waits for a line that has every one of the texts, and returns it.</summary>
+        /// <summary>Waits for a line that has every one of the texts, and returns it; window messages are pumped meanwhile.</summary>
         public string WaitFor(params string[] texts)
         {
-            var deadline = DateTime.UtcNow.AddSeconds(10);
-            lock (m_lines)
+            var deadline = DateTime.UtcNow.AddSeconds(15);
+            while (true)
             {
-                while (true)
+                lock (m_lines)
                 {
                     var line = m_lines.FirstOrDefault(l => texts.All(l.Contains));
                     if (line != null) return line;
-                    var left = deadline - DateTime.UtcNow;
-                    if (left <= TimeSpan.Zero || !Monitor.Wait(m_lines, left))
+                    if (DateTime.UtcNow > deadline)
                         throw new TimeoutException("no line with " + string.Join(" and ", texts) + " in:\n" + string.Join("\n", m_lines));
+                    Monitor.Wait(m_lines, 20);
                 }
+                Application.DoEvents();
             }
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.IO.Pipes;
 using IxteTo;
-using SiAuto;
+using static SiAuto;
 
 namespace MiroNo
 {

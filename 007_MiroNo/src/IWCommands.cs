@@ -8,7 +8,7 @@ using System.Net;
 using System.Xml;
 using IxteTo;
 using IxteTo.DataFeeds;
-using SiAuto;
+using static SiAuto;
 
 namespace MiroNo
 {
@@ -392,7 +392,7 @@ namespace MiroNo
                                                 dt_value = TimeZoneInfo.ConvertTime(dt_value, feed_time_zone, TimeZoneInfo.Utc);
                                                 int date = 0;
                                                 int time = 0;
-                                                Utils.DateTime2JulianDate(dt_value, ref date, ref time);
+                                                Utils.DateTime2JulianDate(dt_value, out date, out time);
                                                 bar.Date = date;
                                                 bar.Time = time;
                                             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using SiAuto;
+using static SiAuto;
 using System.Threading;
 
 using System.Net.Sockets;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IxteTo.DataFeeds;
-using SiAuto;
+using static SiAuto;
 using System.Reflection;
 using System.IO;
 using Microsoft;
@@ -217,7 +217,7 @@ namespace MiroNo
                                                 // The file field is a platform SymbolCategory
                                                 // number, turned into the first broker code for it,
                                                 // e.g. Futures gives "15".
-                                                tmp.category = GetIWCategory(Int32.Parse(s)).FirstOrDefault();
+                                                tmp.category = GetIWCategory((SymbolCategory)Int32.Parse(s)).FirstOrDefault();
                                                 break;
                                             case 4:
                                                 tmp.price_scale = (PriceScaleCodes)Int32.Parse(s);
@@ -427,7 +427,7 @@ namespace MiroNo
         /// Maps a platform category to every broker code it covers. Index doubles as the catch-all
         /// for codes without their own platform category; unknown values get all known codes.
         /// </summary>
-        public static List<string> GetIWCategory(int category)
+        public static List<string> GetIWCategory(SymbolCategory category)
         {
             List<string> s = new List<string>();
             switch ((IxteTo.DataFeeds.SymbolCategory)category)

@@ -268,7 +268,7 @@ namespace MiroNo
                     {
                         case (FeedState.FEED_DICONNECTED):
                             //get the current time
-			                Utils.DateTime2JulianDate(DateTime.UtcNow, ref date1, ref time1);
+			                Utils.DateTime2JulianDate(DateTime.UtcNow, out date1, out time1);
 			                if (m_on_feed_status != null ) { m_on_feed_status(ConnectionStatus.CS_DISCONNECTED); }
                             
                             //trying to connect
@@ -283,7 +283,7 @@ namespace MiroNo
                             if (socket_engine.Connect())
                             {
                                 //ok connected ! Time Indicator
-                                Utils.DateTime2JulianDate(DateTime.UtcNow, ref socket_connected_date, ref socket_connected_time);
+                                Utils.DateTime2JulianDate(DateTime.UtcNow, out socket_connected_date, out socket_connected_time);
 
 			                    if(m_on_feed_status!=null){m_on_feed_status(ConnectionStatus.CS_CONNECTING);}
                             }
@@ -315,7 +315,7 @@ namespace MiroNo
                         // Re-reports CS_CONNECTED every second while the connection holds.
                         case (FeedState.FEED_CONNECTED):
                             //nothing has been happened;
-			                Utils.DateTime2JulianDate(DateTime.UtcNow, ref parser_connected_date, ref parser_connected_time);
+			                Utils.DateTime2JulianDate(DateTime.UtcNow, out parser_connected_date, out parser_connected_time);
 			                if(m_on_feed_status!=null){m_on_feed_status(ConnectionStatus.CS_CONNECTED);}
                             //we don't have to do anything here
                             break;

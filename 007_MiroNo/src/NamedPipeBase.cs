@@ -5,7 +5,7 @@ using System.Text;
 using System.IO.Pipes;
 using System.Threading;
 
-using SiAuto;
+using static SiAuto;
 
 namespace MiroNo
 {

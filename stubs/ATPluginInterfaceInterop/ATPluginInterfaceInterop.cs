@@ -17,8 +17,8 @@ namespace ATPluginInterfaceInterop
 
     public enum MTPA_OrdrTimeInForce
     {
-        eMTPA_TIF_Unsupported = -1, eMTPA_TIF_DAY = 0, eMTPA_TIF_GTC = 1, eMTPA_TIF_GTD = 2, eMTPA_TIF_IOC = 3,
-        eMTPA_TIF_FOK = 4, eMTPA_TIF_AON = 5
+        eMTPA_TIF_Unsupported = -1, eMTPA_TIF_DAY = 1, eMTPA_TIF_GTC = 2, eMTPA_TIF_GTD = 3, eMTPA_TIF_IOC = 4,
+        eMTPA_TIF_FOK = 5, eMTPA_TIF_AON = 6
     }
 
     public enum MTPA_OrdrsStatus

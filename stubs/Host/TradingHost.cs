@@ -42,7 +42,10 @@ namespace Host
             switch (command)
             {
                 case "props":
-                    Print("ShowProperties -> " + ShowProperties());
+                    Print("ShowProperties -> " + ShowProperties(true));
+                    break;
+                case "defaults":
+                    ShowProperties(false);
                     break;
                 case "connect":
                     m_plugin.Connect(m_connection_params);
@@ -97,7 +100,7 @@ namespace Host
         /// As the host does: creates the property window by the CLSID the plug-in reports, sets the
         /// defaults, then shows it. A cancelled window comes back as a COM error.
         /// </summary>
-        public bool ShowProperties()
+        public bool ShowProperties(bool show = true)
         {
             var window = Program.CreateObject(((MTPA_ITradingPluginInfo)m_plugin).PropertyWindowCLSID.Trim('{', '}'));
             try
@@ -106,11 +109,11 @@ namespace Host
                 if (window2 != null)
                 {
                     Print("SetDefaultProperties -> " + window2.SetDefaultProperties(this, new MTPA_MCSymbolInfo2()));
-                    return window2.ShowProperties(0, this, new MTPA_MCSymbolInfo2());
+                    return show && window2.ShowProperties(0, this, new MTPA_MCSymbolInfo2());
                 }
                 var window1 = (MTPA_ITradingPluginPropertiesWindow)window;
                 Print("SetDefaultProperties -> " + window1.SetDefaultProperties(this, new MTPA_MCSymbolInfo()));
-                return window1.ShowProperties(0, this, new MTPA_MCSymbolInfo());
+                return show && window1.ShowProperties(0, this, new MTPA_MCSymbolInfo());
             }
             catch (COMException ex)
             {

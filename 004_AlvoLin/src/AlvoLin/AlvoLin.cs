@@ -11,7 +11,7 @@ using IxteTo;
 using IxteTo.DataFeeds;
 
 using PluginCommon;
-using ATPluginInterface;
+using ATPluginInterfaceInterop;
 
 using MiroNo;
 
@@ -34,7 +34,7 @@ namespace AlvoLin
 
         private LannoViaFeedEngine engine;
 
-        private ConnectionStatus m_status = ConnectionStatus.IDLE;
+        private ConnectionStatus m_status = ConnectionStatus.CS_DISCONNECTED;
 
         /// <summary>
         /// Real-time subscriptions keyed by broker symbol. The same instance is handed to the feed
@@ -183,7 +183,7 @@ namespace AlvoLin
             // The subscription is requested with an end one day after now. The request id is 0, so
             // the engine identifies it by symbol.
             RealTimeRequest request = new RealTimeRequest(0, BrokerSymbolName,
-                symbol_info.SymbolCategory, symbol_info.SymbolExchange, Field.REALTIME,
+                (SymbolCategory)symbol_info.SymbolCategory, symbol_info.SymbolExchange, Field.REALTIME,
                 DateTime.UtcNow, DateTime.UtcNow + new TimeSpan(1, 0, 0, 0));
 
             engine.Request(request);
@@ -284,7 +284,7 @@ namespace AlvoLin
                 symbol_info = new MTPA_MCSymbolInfo2
                 {
                     SymbolName = BrokerSymbolName,
-                    SymbolCategory = IWUtils.GetTsCategory(iw_symbol.category),
+                    SymbolCategory = (MTPA_MCSymbolCategories)IWUtils.GetTsCategory(iw_symbol.category),
                     SymbolDescription = iw_symbol.description,
                     SymbolExchange = IWUtils.GetTsExchange(iw_symbol.exchange),
                     SymbolExpiry = iw_symbol.expiration,
@@ -410,16 +410,16 @@ namespace AlvoLin
 
                 switch (status)
                 {
-                    case ConnectionStatus.IDLE:
-                        // Accounts are reloaded on every new INITIALIZED state, so stale entries
+                    case ConnectionStatus.CS_DISCONNECTED:
+                        // Accounts are reloaded on every new CS_CONNECTED state, so stale entries
                         // must not survive a disconnect.
                         m_account_list.Clear(); // Prepare for the next portion
                         ((MTPA_HOST_ITradingPluginEvents3)m_adviser).OnConnectionState(MTPA_ConnectionState.eMTPA_CS_Disconnected, "Disconnected");
                         break;
-                    case ConnectionStatus.CONNECTING:
+                    case ConnectionStatus.CS_CONNECTING:
                         ((MTPA_HOST_ITradingPluginEvents3)m_adviser).OnConnectionState(MTPA_ConnectionState.eMTPA_CS_Connecting, "Connecting...");
                         break;
-                    case ConnectionStatus.INITIALIZED:
+                    case ConnectionStatus.CS_CONNECTED:
                         if (bDebug)
                             OnFeedLogMessage(String.Format("Trying to get accounts"));
 
@@ -896,8 +896,8 @@ namespace AlvoLin
         public bool IsConnected
         {
             get {
-                // Connected means the engine reached INITIALIZED, not just CONNECTING.
-                return m_status == ConnectionStatus.INITIALIZED;
+                // Connected means the engine reached CS_CONNECTED, not just CS_CONNECTING.
+                return m_status == ConnectionStatus.CS_CONNECTED;
             }
         }
 

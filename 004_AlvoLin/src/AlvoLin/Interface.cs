@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 
-using SiAuto;
+using static SiAuto;
 using System.Collections.Generic;
 
 namespace AlvoLin

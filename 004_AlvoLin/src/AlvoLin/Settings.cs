@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
-using SiAuto;
+using static SiAuto;
 using MiroNo;
 
 namespace AlvoLin
