@@ -345,7 +345,7 @@ namespace BrokerTerminal
                     break;
                 case "getAnagrafica":
                     result = Lines(m_symbols.Values.Where(s => s.Exchange == Arg(args, 2) && s.Category == Arg(args, 3))
-                        .Select(s => string.Format(Inv, "{0}|{1}|{2}|IT{0}|{3}|{0}|{4}||", s.Code, s.Exchange, s.Description, s.Tick, s.Currency)), "{-512}");
+                        .Select(s => string.Format(Inv, "{0}|{1}|{2}|IT{0}|{3}|{0}|{4}||||{5}||", s.Code, s.Exchange, s.Description, s.Tick, s.Currency, s.Category)), "{-512}");
                     break;
                 case "getOptionList":
                     result = "{-512}";
@@ -405,9 +405,10 @@ namespace BrokerTerminal
             var lines = source.GroupBy(b => start(b.Key)).Select(g =>
             {
                 var bars = g.Select(b => b.Value).ToList();
-                var time = intraday ? TimeZoneInfo.ConvertTimeFromUtc(g.Last().Key.AddMinutes(1), m_zone) : g.Key;
+                // A bar is stamped with its last minute: the session close at 17:30 for days and longer.
+                var time = intraday ? TimeZoneInfo.ConvertTimeFromUtc(g.Last().Key.AddMinutes(1), m_zone) : g.Last().Key;
                 return string.Format(Inv, "[{0}\\{1}\\{2}\\{3}\\{4}\\{5}]", bars.Sum(b => b[4]), bars.Min(b => b[2]), bars.Max(b => b[1]), bars[0][0], bars.Last()[3],
-                    time.ToString(intraday ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy 00:00:00", Inv));
+                    time.ToString(intraday ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy 17:30:00", Inv));
             });
             return Lines(lines, "ERROR_COD=-512 no data");
         }

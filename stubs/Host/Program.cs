@@ -25,11 +25,20 @@ namespace Host
                 Console.WriteLine("no class found for " + args[0]);
                 return 1;
             }
+            // As in the platform, the plug-in is called on a thread that pumps window messages;
+            // the typed commands are read on another and run on that one.
             var session = Session.For(plugin, Console.Out);
-            string line;
-            while ((line = Console.ReadLine()) != null && session.Execute(line))
+            var ui = new System.Windows.Forms.Control();
+            ui.CreateControl();
+            new System.Threading.Thread(() =>
             {
-            }
+                string line;
+                while ((line = Console.ReadLine()) != null && (bool)ui.Invoke(new Func<bool>(() => session.Execute(line))))
+                {
+                }
+                ui.BeginInvoke(new Action(System.Windows.Forms.Application.ExitThread));
+            }) { IsBackground = true }.Start();
+            System.Windows.Forms.Application.Run();
             try
             {
                 session.Close();
@@ -96,6 +105,8 @@ namespace Host
         {
             if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPlugin)
                 return new TradingHost((ATPluginInterfaceInterop.MTPA_ITradingPlugin)plugin, output);
+            if (plugin is DorroNia.ItsSupplier)
+                return new FeedHost((DorroNia.ItsSupplier)plugin, output);
             if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPluginPropertiesWindow2)
                 return new PropertiesHost((ATPluginInterfaceInterop.MTPA_ITradingPluginPropertiesWindow2)plugin, output);
             throw new ArgumentException("the host has no part for " + plugin.GetType().FullName);

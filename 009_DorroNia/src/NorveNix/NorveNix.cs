@@ -357,7 +357,7 @@ namespace NorveNix
 
                                             if (l != null)
                                             {
-                                                foreach (RealTimeRequest req in reqs)
+                                                foreach (RealTimeRequest req in l)
                                                 {
                                                     SStatusLine str = new SStatusLine();
                                                     str.Date = JD;
@@ -459,7 +459,7 @@ namespace NorveNix
 
         public void ShowProperties(int Datafeed)
         {
-            var properties = new Settings();
+            var properties = new AlvoLin.Settings("", null, 1, new List<string>(), DateTime.UtcNow);
             properties.ShowDialog();
         }
 
