@@ -38,6 +38,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ProtobufMessagesRoundTrip()
+        {
+            var sent = new WebAPI_1.NewOrder
+            {
+                order = new WebAPI_1.Order { account_id = -5, when_utc_time = 1234567, contract_id = 7, cl_order_id = "c1", order_type = 2, duration = (uint)WebAPI_1.Order.Duration.GTC },
+                suspend = true
+            };
+            var stream = new System.IO.MemoryStream();
+            ProtoBuf.Serializer.Serialize(stream, sent);
+            stream.Position = 0;
+            var read = ProtoBuf.Serializer.Deserialize<WebAPI_1.NewOrder>(stream);
+            Assert.Equal(WebAPI_1.Order.Duration.GTC, (WebAPI_1.Order.Duration)read.order.duration);
+            Assert.Equal(new object[] { -5, 1234567L, 7u, "c1", true }, new object[] { read.order.account_id, read.order.when_utc_time, read.order.contract_id, read.order.cl_order_id, read.suspend });
+
+            var structure = new WebAPI_1.CompoundOrderStructure { type = 1, cl_compound_id = "oco" };
+            structure.compound_order_entry.Add(new WebAPI_1.CompoundOrderStructureEntry());
+            stream = new System.IO.MemoryStream();
+            ProtoBuf.Serializer.Serialize(stream, structure);
+            stream.Position = 0;
+            Assert.Single(ProtoBuf.Serializer.Deserialize<WebAPI_1.CompoundOrderStructure>(stream).compound_order_entry);
+        }
+
+        [Fact]
         public void NearbyMinuteRequestReportsItsSymbolWithTheNearbyMark()
         {
             var nearby = new bc_api.CBC_HistoryNearbyMinuteRequest { Symbol = "ZC" };

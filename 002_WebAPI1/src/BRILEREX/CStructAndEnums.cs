@@ -1,4 +1,5 @@
 using System;
+using OECOrderParams = PRILEDEX.TORLAFENOrderParams;
 
 namespace BRILEREX
 {

@@ -544,5 +544,12 @@ public enum TORLAFENTradeType
     TradeType_BETWEEN_ASK_BID = 0x8000,
     TradeType_TREND_UP = 0x10000,
     TradeType_TREND_DOWN = 0x20000,
+    TradeType_Volume_AtAskAndAbove = 0x40000,
+    TradeType_Volume_AtBidAndBelow = 0x80000,
+    TradeType_ExecutedAtAsk = TradeType_ASK,
+    TradeType_ExecutedAtBid = TradeType_BID,
+    TradeType_ExecutedInOrAboveAskpriceRange = TradeType_ABOVE_ASK,
+    TradeType_ExecutedInOrBelowBidpriceRange = TradeType_BELOW_BID,
+    TradeType_ExecutedInBidAskRange = TradeType_BETWEEN_ASK_BID,
 }
 }

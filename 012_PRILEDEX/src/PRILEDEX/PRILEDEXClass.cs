@@ -2,6 +2,25 @@ using System;
 using System.Collections;
 using OEC.API;
 using OEC.Data;
+using OECAvgPositionChangedEvent = PRILEDEX.TORLAFENAvgPositionChangedEvent;
+using OECBarData = PRILEDEX.TORLAFENBarData;
+using OECConnectParams = PRILEDEX.TORLAFENConnectParams;
+using OECContractData = PRILEDEX.TORLAFENContractData;
+using OECContractType = PRILEDEX.TORLAFENContractType;
+using OECDataInfo = PRILEDEX.TORLAFENDataInfo;
+using OECHistoryRequestParams = PRILEDEX.TORLAFENHistoryRequestParams;
+using OECHistoryType = PRILEDEX.TORLAFENHistoryType;
+using OECOrderBaseData = PRILEDEX.TORLAFENOrderBaseData;
+using OECOrderCollParams = PRILEDEX.TORLAFENOrderCollParams;
+using OECOrderFilledEvent = PRILEDEX.TORLAFENOrderFilledEvent;
+using OECOrderParams = PRILEDEX.TORLAFENOrderParams;
+using OECOrderState = PRILEDEX.TORLAFENOrderState;
+using OECOrderStateEvent = PRILEDEX.TORLAFENOrderStateEvent;
+using OECOrderTIF = PRILEDEX.TORLAFENOrderTIF;
+using OECOrderType = PRILEDEX.TORLAFENOrderType;
+using OECReplayType = PRILEDEX.TORLAFENReplayType;
+using OECSubscrType = PRILEDEX.TORLAFENSubscrType;
+using OECTickData = PRILEDEX.TORLAFENTickData;
 
 namespace PRILEDEX
 {
@@ -1392,13 +1411,13 @@ namespace PRILEDEX
 			if (res == RES_OK)
 			{
 				draft.Contract = con;
-				draft.Flags = OrderParams.m_AddParams.m_Flags;				
+				draft.Flags = (OrderFlags)OrderParams.m_AddParams.m_Flags;				
 
 				draft.Side = OrderParams.m_bBuy ? OrderSide.Buy : OrderSide.Sell;
 				draft.Quantity = OrderParams.m_Quantity;
 				draft.ClearExtData();
 
-				draft.Type = OrderParams.m_Type;
+				draft.Type = (OrderType)OrderParams.m_Type;
 				draft.Start = OEC.API.Version.MinimumStart;
 				draft.End = OEC.API.Version.MaximumEnd;
 
@@ -1422,7 +1441,7 @@ namespace PRILEDEX
 			{
 				draft.Quantity = OrderParams.m_Quantity;
 
-				draft.Type = OrderParams.m_Type;
+				draft.Type = (OrderType)OrderParams.m_Type;
 
 				draft.Price = OrderParams.m_Price1;
 				draft.Price2 = OrderParams.m_Price2;
@@ -2456,21 +2475,21 @@ namespace PRILEDEX
 				{
 					ResetDOMRow(ref rows, i);
 					rows.Id[i] = i; 
-					rows.Flags[i] |= (Int32)OECDOMFlags.Depth;
+					rows.Flags[i] |= (Int32)E_DOMFlag.DOMRowID;
 				}
 				bool bIsAskLevel = false;
 				bool bIsBidLevel = false;
 				if(AskInd < Contract.DOM.AskLevels.Length)
 				{
 					rows.Ask[i] = AskPrice;
-					rows.Flags[i] |= (Int32)OECDOMFlags.Ask;
+					rows.Flags[i] |= (Int32)E_DOMFlag.DOMAsk;
 					if(GetPrice(Contract.DOM.AskLevels[AskInd], num_digs) == AskPrice)
 					{
 						rows.AskSize[i] += (Int32)Contract.DOM.AskSizes[AskInd];
 						if(Contract.DOM.AskExchanges[AskInd] != null)
 							rows.MarketMaker[i] = Contract.DOM.AskExchanges[AskInd];
 						rows.AskTime[i] = Contract.DOM.LastUpdate;
-						rows.Flags[i] |= (Int32)(OECDOMFlags.AskSize | OECDOMFlags.AskTime);
+						rows.Flags[i] |= (Int32)(E_DOMFlag.DOMAskSize | E_DOMFlag.DOMAskTime);
 						AskInd++;
 						bIsAskLevel = true;
 					}
@@ -2478,14 +2497,14 @@ namespace PRILEDEX
 				if(BidInd < Contract.DOM.BidLevels.Length)
 				{
 					rows.Bid[i] = BidPrice;
-					rows.Flags[i] |= (Int32)OECDOMFlags.Bid;
+					rows.Flags[i] |= (Int32)E_DOMFlag.DOMBid;
 					if(GetPrice(Contract.DOM.BidLevels[BidInd], num_digs) == BidPrice)
 					{
 						rows.BidSize[i] += (Int32)Contract.DOM.BidSizes[BidInd];
 						if(Contract.DOM.BidExchanges[BidInd] != null)
 							rows.MarketMaker[i] = Contract.DOM.BidExchanges[BidInd];
 						rows.BidTime[i] = Contract.DOM.LastUpdate;
-						rows.Flags[i] |= (Int32)(OECDOMFlags.BidSize | OECDOMFlags.BidTime);
+						rows.Flags[i] |= (Int32)(E_DOMFlag.DOMBidSize | E_DOMFlag.DOMBidTime);
 						BidInd++;
 						bIsBidLevel = true;
 					}
@@ -2496,17 +2515,17 @@ namespace PRILEDEX
 					// append quote
 					rows.BestAsk[i] = GetPrice(RTData.m_Ask, num_digs);
 					if(rows.BestAsk[i] > 0)
-						rows.Flags[i] |= (Int32)OECDOMFlags.BestAsk;
+						rows.Flags[i] |= (Int32)E_DOMFlag.DOMBestAsk;
 					rows.BestBid[i] = GetPrice(RTData.m_Bid, num_digs);
 					if(rows.BestBid[i] > 0)
-						rows.Flags[i] |= (Int32)OECDOMFlags.BestBid;
+						rows.Flags[i] |= (Int32)E_DOMFlag.DOMBestBid;
 					rows.Last[i] = GetPrice(RTData.m_Last, num_digs);
 					if(rows.Last[i] > 0)
-						rows.Flags[i] |= (Int32)OECDOMFlags.Last;
+						rows.Flags[i] |= (Int32)E_DOMFlag.DOMLast;
 					if(bUpdQuote)
 					{
 						rows.LastSize[i] = RTData.m_LastVol;
-						rows.Flags[i] |= (Int32)OECDOMFlags.LastSize;
+						rows.Flags[i] |= (Int32)E_DOMFlag.DOMLastSize;
 					}
 				}
 				// different level: check the same row
@@ -3188,7 +3207,7 @@ namespace PRILEDEX
 						OEC.API.Order CurOrder = ord;
 						if(!CurOrder.IsFinalState)
 						{
-							OnManualOrderState(ref CurOrder, ord.CurrentState, ord.CurrentState);
+							OnNewOrderState(ref CurOrder, null, ord.CurrentState, ord.CurrentState, "");
 						}
 					}
 			}
@@ -3280,15 +3299,15 @@ namespace PRILEDEX
 				m_LastOrderStateTime = max_time;
 		}
 
-		void OnManualOrderState(ref OEC.API.Order Order, OEC.Data.OrderState NewOrderState, OEC.Data.OrderState OldOrderState)
+		void OnNewOrderState(ref OEC.API.Order Order, OEC.API.Version Ver, OEC.Data.OrderState NewOrderState, OEC.Data.OrderState OldOrderState, string Text)
 		{
 			OECOrderStateEvent OrdStateEvt = new OECOrderStateEvent();
-			if(GetManualOrderBaseData(ref Order, null, ref OrdStateEvt.m_BaseData))
+			if(GetManualOrderBaseData(ref Order, Ver, ref OrdStateEvt.m_BaseData))
 			{
-				OrdStateEvt.m_OrderState = NewOrderState;
-				OrdStateEvt.m_OldOrderState = OldOrderState;
+				OrdStateEvt.m_OrderState = (OECOrderState)NewOrderState;
+				OrdStateEvt.m_OldOrderState = (OECOrderState)OldOrderState;
 
-				OrdStateEvt.m_Text = "";
+				OrdStateEvt.m_Text = Text;
 				if(Order.States.Count > 0)
 				{
 					OrdStateEvt.m_Text = Order.States.Current.Comments;
