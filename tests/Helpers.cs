@@ -16,7 +16,7 @@ namespace Tests
         readonly List<string> m_lines = new List<string>();
         readonly StringBuilder m_line = new StringBuilder();
 
-        public string Echo;
+        public string Echo = Environment.GetEnvironmentVariable("TEST_ECHO");
 
         public override Encoding Encoding { get { return Encoding.UTF8; } }
 
@@ -36,12 +36,18 @@ namespace Tests
         /// <summary>Waits for a line that has every one of the texts, and returns it; window messages are pumped meanwhile.</summary>
         public string WaitFor(params string[] texts)
         {
+            return WaitFor(0, texts);
+        }
+
+        /// <summary>Waits for such a line at or after the given line number.</summary>
+        public string WaitFor(int from, params string[] texts)
+        {
             var deadline = DateTime.UtcNow.AddSeconds(15);
             while (true)
             {
                 lock (m_lines)
                 {
-                    var line = m_lines.FirstOrDefault(l => texts.All(l.Contains));
+                    var line = m_lines.Skip(from).FirstOrDefault(l => texts.All(l.Contains));
                     if (line != null) return line;
                     if (DateTime.UtcNow > deadline)
                         throw new TimeoutException("no line with " + string.Join(" and ", texts) + " in:\n" + string.Join("\n", m_lines));

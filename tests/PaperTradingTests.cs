@@ -17,7 +17,6 @@ namespace Tests
 
         public PaperTradingTests()
         {
-            log.Echo = System.Environment.GetEnvironmentVariable("TEST_ECHO");
             host = (TradingHost)Session.For(Program.CreateObject(ProgId), log);
         }
 

@@ -105,6 +105,8 @@ namespace Host
         {
             if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPlugin)
                 return new TradingHost((ATPluginInterfaceInterop.MTPA_ITradingPlugin)plugin, output);
+            if (plugin is PRILEDEX.ITS_APIInterface)
+                return new ApiHost((PRILEDEX.ITS_APIInterface)plugin, output);
             if (plugin is DorroNia.ItsSupplier)
                 return new FeedHost((DorroNia.ItsSupplier)plugin, output);
             if (plugin is ATPluginInterfaceInterop.MTPA_ITradingPluginPropertiesWindow2)

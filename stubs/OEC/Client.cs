@@ -194,8 +194,15 @@ namespace OEC.API
         void Raise<T>(Func<T> handler, Action<T> call) where T : class
         {
             SendOrPostCallback run = _ => { var h = handler(); if (h != null) call(h); };
-            if (m_context != null) m_context.Post(run, null);
-            else ThreadPool.QueueUserWorkItem(_ => run(null));
+            try
+            {
+                if (m_context != null) m_context.Post(run, null);
+                else ThreadPool.QueueUserWorkItem(_ => run(null));
+            }
+            catch (InvalidOperationException)
+            {
+                // The thread the events went to has no window any more: nobody is left to tell.
+            }
         }
         #endregion
 

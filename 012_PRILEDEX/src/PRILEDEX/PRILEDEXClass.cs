@@ -505,9 +505,9 @@ namespace PRILEDEX
 				strPath = std_path;
 
 			strPath = strPath.TrimEnd('\\');
-			strPath += @"\" + System.Diagnostics.Process.GetCurrentProcess().MainModule.FileVersionInfo.CompanyName +
-				@"\" + System.Diagnostics.Process.GetCurrentProcess().MainModule.FileVersionInfo.ProductName +
-				@"\" + System.Diagnostics.Process.GetCurrentProcess().MainModule.FileVersionInfo.ProductVersion + @"\Logs\OECServerProxy";
+			strPath += @"\" + System.Windows.Forms.Application.CompanyName +
+				@"\" + System.Windows.Forms.Application.ProductName +
+				@"\" + System.Windows.Forms.Application.ProductVersion + @"\Logs\OECServerProxy";
 			EnsurePathExists(strPath);
 			
 			string file_name = strPath + @"\" + Name + ".log";
@@ -516,7 +516,7 @@ namespace PRILEDEX
 		
 		string GetServerUUID()
 		{
-			if(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileVersionInfo.ProductName.Contains(".NET") && !ConnParams.m_Login.StartsWith("MultiCharts"))
+			if(System.Windows.Forms.Application.ProductName.Contains(".NET") && !ConnParams.m_Login.StartsWith("MultiCharts"))
 			{
 				Log(".NET Ver");
 				return UUID_SERVER_API_NET;
@@ -1868,9 +1868,9 @@ namespace PRILEDEX
 				return false;
 			}
 
-			// Check symbol search text
+			// An empty search text asks for every contract of the kind
 			if(strSymbol.Length == 0)
-				return false;
+				strSymbol = SYMLIST_ALL;
 
 			bool bRes = false;
 			// "*" enumerates every base contract of the kind. For options, base names are matched
