@@ -51,7 +51,7 @@ namespace PaperTrading
         {
             // Releases every runtime-callable-wrapper reference at once, so the COM object must
             // not be used through any other copy of the reference afterwards.
-            if (!ReferenceEquals(null, _ptr)) Marshal.FinalReleaseComObject(_ptr);
+            if (!ReferenceEquals(null, _ptr) && Marshal.IsComObject(_ptr)) Marshal.FinalReleaseComObject(_ptr);
             _ptr = default(T);
         }
     }

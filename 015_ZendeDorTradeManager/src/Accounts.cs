@@ -55,7 +55,7 @@ namespace ZendeDor.TradeManager
                 disposed = true;
 
                 // Releases every runtime-callable reference to the account list, not just one.
-                Marshal.FinalReleaseComObject(m_src);
+                if (Marshal.IsComObject(m_src)) Marshal.FinalReleaseComObject(m_src);
             }
         }
     }

@@ -11,7 +11,7 @@ namespace ZendeDor.TradeManager
     /// Keeps a local copy of a COM item list keyed by ID and re-raises the proxy's change
     /// notifications as typed events.
     /// </summary>
-    internal class DataSource<T> : IDataSource<T> where T : IDentifiable
+    internal class DataSource<T> : IDataSource<T>, IDisposable where T : IDentifiable
     {
         public event EventHandler StartChanging;
 
@@ -41,6 +41,23 @@ namespace ZendeDor.TradeManager
         private readonly Dictionary<string, T> m_items;
         private readonly ITC_ItemsChanged_Event m_source;
         private readonly IEntityConvertor<T> m_creator;
+
+        public DataSource(ITC_ItemsChanged_Event _source, IEntityConvertor<T> _creator)
+        {
+            m_items = new Dictionary<string, T>();
+            m_source = _source;
+            m_creator = _creator;
+            m_source.OnItemChanged += _source_OnItemChanged;
+        }
+
+        public virtual void Dispose()
+        {
+            if (disposed)
+                return;
+            disposed = true;
+            m_source.OnItemChanged -= _source_OnItemChanged;
+            m_creator.Dispose();
+        }
 
         /// <summary>
         /// Every notification is wrapped in StartChanging/FinishChanging, and FinishChanging is

@@ -20,6 +20,24 @@ namespace ZendeDor.TradeManager
 
         private readonly T m_default_val;
 
+        public ListFilterATCPWrap(ITC_ListLikeFilter _cur_src, IEntityConvertor<T> _converter, Comparison<T> _sort_order, T _default_val)
+        {
+            m_cur_src = _cur_src;
+            m_converter = _converter;
+            m_sort_order = _sort_order;
+            m_default_val = _default_val;
+            m_cur_src.OnItemChanged += _source_OnItemChanged;
+        }
+
+        public void Dispose()
+        {
+            if (disposed)
+                return;
+            disposed = true;
+            m_cur_src.OnItemChanged -= _source_OnItemChanged;
+            m_converter.Dispose();
+        }
+
         public ListFilterATCPWrap(ITC_ListLikeFilter _cur_src, IEntityConvertor<T> _converter, T _default_val)
             : this(_cur_src, _converter, null, _default_val)
         { 

@@ -11,7 +11,7 @@ namespace ZendeDor.TradeManager
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming",
                                                      "CA1724:TypeNamesShouldNotMatchNamespaces",
                                                      Justification = "Concretization of general concept.")]
-    internal sealed class Logs : DataSource<Log>, ILogs
+    internal sealed class Logs : DataSource<Log>, ILogs, IFilterApplier
     {
         /// <summary>
         /// Kept as the concrete class to reach the filter properties and Apply/ApplySync.
@@ -72,7 +72,7 @@ namespace ZendeDor.TradeManager
             // continue
             base.Dispose();
             // release external
-            Marshal.ReleaseComObject(m_logs_src);
+            if (Marshal.IsComObject(m_logs_src)) Marshal.ReleaseComObject(m_logs_src);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace ZendeDor.TradeManager
                 disposed = true;
 
                 // release persistent
-                Marshal.ReleaseComObject(m_src);
+                if (Marshal.IsComObject(m_src)) Marshal.ReleaseComObject(m_src);
             }
         };
     }

@@ -47,7 +47,7 @@ namespace ZendeDor.TradeManager
 
             base.Dispose();
 
-            Marshal.ReleaseComObject(m_order_src);
+            if (Marshal.IsComObject(m_order_src)) Marshal.ReleaseComObject(m_order_src);
         }
 
         void IFilterApplier.Apply(bool sync)
@@ -153,7 +153,7 @@ namespace ZendeDor.TradeManager
                 }
                 disposed = true;
 
-                Marshal.ReleaseComObject(m_src);
+                if (Marshal.IsComObject(m_src)) Marshal.ReleaseComObject(m_src);
             }
         }
     }

@@ -87,7 +87,7 @@ namespace ZendeDor.TradeManager
             m_filters_manager.Dispose();
             
             base.Dispose();
-            Marshal.ReleaseComObject(m_src);
+            if (Marshal.IsComObject(m_src)) Marshal.ReleaseComObject(m_src);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace ZendeDor.TradeManager
                 }
                 disposed = true;
 
-                Marshal.ReleaseComObject(m_src);
+                if (Marshal.IsComObject(m_src)) Marshal.ReleaseComObject(m_src);
             }
         }
     }

@@ -91,7 +91,7 @@ namespace ZendeDor.TradeManager
             dispose(ref m_profiles);
             // FinalReleaseComObject drops every runtime-callable reference at once, so the proxy
             // must not be touched afterwards.
-            Marshal.FinalReleaseComObject(m_ATCProxy);
+            if (Marshal.IsComObject(m_ATCProxy)) Marshal.FinalReleaseComObject(m_ATCProxy);
             m_ATCProxy = null;
             
         }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using ATCenterProxy.interop;
+using ATPluginInterfaceInterop;
 
 using ZendeDor.TradeManager.Binding;
 

@@ -84,6 +84,8 @@ namespace ATPluginInterfaceInterop
 
     public enum MTPA_UpdatableItems { UI_Accounts = 0, UI_OpenPositions = 1, UI_WorkingOrders = 2, UI_PositionStrategies = 3 }
 
+    public enum MTPA_OCOGroupType { MTPA_OCO_Cancel = 0 }
+
     public enum MTPA_MessageType { eMTPA_MT_Error = 0 }
 
     public enum MTPA_ErrorCodes { eMTPA_EC_Success = 0 }

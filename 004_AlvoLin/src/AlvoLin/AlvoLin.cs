@@ -881,7 +881,7 @@ namespace AlvoLin
 
             SiAuto.Main.LogDebug("Closing COM references");
 
-            if (!Object.ReferenceEquals(null, m_adviser))
+            if (!Object.ReferenceEquals(null, m_adviser) && Marshal.IsComObject(m_adviser))
             {
                 // Releases every reference this runtime wrapper holds to the host callback object.
                 // m_adviser must not be used after this, which is why it is set to null below.

@@ -144,11 +144,11 @@ namespace NorveNix
         /// </summary>
         public void ReleaseCom()
         {
-            if (!object.ReferenceEquals(null, this.m_sink))
+            if (!object.ReferenceEquals(null, this.m_sink) && Marshal.IsComObject(this.m_sink))
             {
                 Marshal.FinalReleaseComObject(this.m_sink);
             }
-            if (!object.ReferenceEquals(null, this.m_conn_status_sink))
+            if (!object.ReferenceEquals(null, this.m_conn_status_sink) && Marshal.IsComObject(this.m_conn_status_sink))
             {
                 Marshal.FinalReleaseComObject(this.m_conn_status_sink);
             }

@@ -43,7 +43,7 @@ namespace ZendeDor.TradeManager.Binding
 
         public override void Initialize(TradeManager _tm)
         {
-            m_coll = _tm.Orders; 
+            m_coll = (Orders)_tm.Orders; 
             // m_coll must be assigned before UseMapping is set, because the setter writes through
             // m_coll.
             this.UseMapping = false;
@@ -53,7 +53,7 @@ namespace ZendeDor.TradeManager.Binding
                 ,
                 (x, y) => 
                 {
-                    var dxx = x.IsDead, dyy = y.IsDead;
+                    bool dxx = x.IsDead, dyy = y.IsDead;
 
                     // Dead orders sort after live ones: false.CompareTo(true) is negative, so a
                     // live order comes first. Within each group y is compared to x, which reverses
