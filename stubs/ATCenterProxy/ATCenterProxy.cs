@@ -120,6 +120,8 @@ namespace ATCenterProxy.interop
         public ETM_MessageCategory Message { get; set; }
         public string Source { get; set; }
         public string Text { get; set; }
+        /// <summary>An order's ID in its plug-in; its MCBasedID is the trading center's own.</summary>
+        internal int? PluginID;
 
         internal TradeItem Copy() { return (TradeItem)MemberwiseClone(); }
     }
@@ -301,6 +303,7 @@ namespace ATCenterProxy.interop
                 if (m_shown.Length > 0) OnItemChanged(ETM_ChangeTypeOfEvent.cteItemChangedAdded, m_shown.Cast<object>().ToArray());
                 OnItemChanged(ETM_ChangeTypeOfEvent.cteReloadFinished, new object[0]);
             });
+            m_owner.Tell();
         }
 
         public void ApplySync()
@@ -389,7 +392,7 @@ namespace ATCenterProxy.interop
                 Action = p.Quantity > 0 ? MTPA_OrdrActn.eMTPA_OA_Sell : MTPA_OrdrActn.eMTPA_OA_Buy, Category = MTPA_OrdrCtgry.eMTPA_OC_Market,
                 Type = MTPA_OrdrType.eMTPA_OT_Entry, Quantity = Math.Abs(p.Quantity), TIFType = MTPA_OrdrTimeInForce.eMTPA_TIF_DAY
             });
-            Action<TradeItem> cancel = o => profile.ManualTrading.Broker.CancelOrder(int.Parse(o.ID));
+            Action<TradeItem> cancel = o => profile.ManualTrading.Broker.CancelOrder(o.PluginID.Value);
             switch (id)
             {
                 case ETM_Commands.TradeQuoteCmdCancelOrder:
@@ -448,6 +451,8 @@ namespace ATCenterProxy.interop
         public string ID { get; internal set; }
         public string Name { get; internal set; }
         public string PluginName { get; internal set; }
+        /// <summary>Tells this profile from an earlier one of the same name, whose plug-in gave the same order IDs.</summary>
+        internal int Serial;
         public ETM_ConnectionChanged ConnectionState { get; internal set; }
         public MTPA_ModifiableOrderFields ModifiableOrderFields { get; internal set; }
         public CManualTrading ManualTrading { get; internal set; }
@@ -529,7 +534,7 @@ namespace ATCenterProxy.interop
             if (!ExplicitProcessEvents) ProcessEvents(0);
         }
 
-        void Tell()
+        internal void Tell()
         {
             if (ExplicitProcessEvents) return;
             if (m_context != null) m_context.Post(_ => ProcessEvents(0), null);
@@ -583,13 +588,13 @@ namespace ATCenterProxy.interop
         static readonly object s_lock = new object();
         static readonly List<CProfile> s_profiles = new List<CProfile>();
         static readonly Dictionary<Kind, Dictionary<string, TradeItem>> s_items = Enum.GetValues(typeof(Kind)).Cast<Kind>().ToDictionary(k => k, k => new Dictionary<string, TradeItem>());
-        static readonly List<int[]> s_oco = new List<int[]>();
-        static int s_next_log;
+        static readonly List<Tuple<string, int[]>> s_oco = new List<Tuple<string, int[]>>();
+        static int s_next_log, s_next_order, s_next_profile;
 
         internal static IEnumerable<CProfile> Profiles { get { lock (s_lock) return s_profiles.ToList(); } }
         internal static CProfile Profile(string name) { lock (s_lock) return s_profiles.First(p => p.Name == name); }
         internal static TradeItem[] Items(Kind kind) { lock (s_lock) return s_items[kind].Values.Select(i => i.Copy()).ToArray(); }
-        internal static void Group(string profile, int[] ids) { lock (s_lock) s_oco.Add(ids); }
+        internal static void Group(string profile, int[] ids) { lock (s_lock) s_oco.Add(Tuple.Create(profile, ids)); }
 
         static void Tell(Kind kind) { var changed = Changed; if (changed != null) changed(kind, null, ETM_ChangeTypeOfEvent.cteItemChangedOver); }
 
@@ -603,7 +608,7 @@ namespace ATCenterProxy.interop
         /// <summary>Adds a trading profile under the name, numbered when the name is taken; gives the name it got.</summary>
         public static string AddProfile(string name, string plugin, MTPA_ModifiableOrderFields modifiable, ITC_ProfileBroker broker)
         {
-            var profile = new CProfile { PluginName = plugin, ModifiableOrderFields = modifiable };
+            var profile = new CProfile { PluginName = plugin, ModifiableOrderFields = modifiable, Serial = ++s_next_profile };
             profile.ManualTrading = new CManualTrading { Broker = broker, Profile = profile };
             lock (s_lock)
             {
@@ -648,13 +653,18 @@ namespace ATCenterProxy.interop
 
         public static void Order(string profile, int id, string broker_id, Action<TradeItem> set)
         {
-            Update(Kind.Order, id.ToString(), i => { i.Profile = profile; i.BrokerID = broker_id; set(i); });
-            int[] group;
-            lock (s_lock) group = s_oco.FirstOrDefault(g => g.Contains(id));
-            if (group != null && s_items[Kind.Order][id.ToString()].State == ETM_OrderState.ETM_OS_Filled)
+            var key = Profile(profile).Serial + "|" + id;
+            Update(Kind.Order, key, i =>
+            {
+                if (i.PluginID == null) { i.PluginID = id; i.ID = (++s_next_order).ToString(); }
+                i.Profile = profile; i.BrokerID = broker_id; set(i);
+            });
+            Tuple<string, int[]> group;
+            lock (s_lock) group = s_oco.FirstOrDefault(g => g.Item1 == profile && g.Item2.Contains(id));
+            if (group != null && s_items[Kind.Order][key].State == ETM_OrderState.ETM_OS_Filled)
             {
                 lock (s_lock) s_oco.Remove(group);
-                foreach (var other in group.Where(o => o != id)) Profile(profile).ManualTrading.CancelOrder(other);
+                foreach (var other in group.Item2.Where(o => o != id)) Profile(profile).ManualTrading.CancelOrder(other);
             }
         }
 
