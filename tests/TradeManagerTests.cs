@@ -174,6 +174,12 @@ namespace Tests
             var states = Get<ComboBox>(orders, "State");
             states.SelectedItem = "Pending";
             Until(() => Rows(control, "OrdersPage").Cast<Order>().Select(o => o.State).SequenceEqual(new[] { ETM_OrderState.ETM_OS_Working }));
+            var from = Get<DateTimePicker>(orders, "FromDTPicker");
+            from.Checked = true;
+            from.Value = DateTime.Now.AddDays(1);
+            Until(() => Rows(control, "OrdersPage").Length == 0);
+            from.Value = DateTime.Now.AddDays(-1);
+            Until(() => Rows(control, "OrdersPage").Length == 1);
             var logs = Get<ComboBox>(Get<BasePage>(control, "LogsPage"), "CategoryFltr");
             logs.SelectedItem = "Warning";
             Until(() => Rows(control, "LogsPage").Length == 0);

@@ -239,7 +239,10 @@ namespace ATCenterProxy.interop
         public event ITC_ItemsChangedHandler OnItemChanged;
         public int Count { get { return m_shown.Length; } }
         public object this[int index] { get { return m_shown[index]; } }
-        public bool UseMapping { get; set; } = true;
+        bool m_use_mapping = true;
+
+        /// <summary>Whether readers key the items by the platform's IDs or the broker's: a change tells the list again.</summary>
+        public bool UseMapping { get { return m_use_mapping; } set { if (m_use_mapping != value) { m_use_mapping = value; Apply(); } } }
 
         public ITC_ListLikeFilter BrokerFilter { get { return ProfileFilter; } }
         public ITC_ListLikeFilter ProfileFilter { get; private set; }
