@@ -208,7 +208,7 @@ namespace PortfolioCommon
 			}
 
 			// затем проходим по массиву и если там еще остались пустые, то удаляем и их
-			foreach (SelectedSymbol cell in m_current_selection)
+			foreach (SelectedSymbol cell in m_current_selection.ToArray())
 				if (cell.Symbol.Empty)
 					m_current_selection.Remove(cell);
 		}

@@ -112,27 +112,28 @@ namespace PortfolioCommon
                 EventsID.PMMSignalChanged
             };
 
-			CreateCategory(ChangesCategory.archiveStorageChanged,	EventsID.ArchiveStorageChanged ); 
-			CreateCategory( ChangesCategory.strategyModeChanges,	eventSet, EventsID.ModeChanged); 
-			CreateCategory( ChangesCategory.needOutputsChanges,		EventsID.CalculationResultsChange, EventsID.StrategyChange, EventsID.StrategiesCollectionChange, EventsID.SignalsCollectionChange, EventsID.PMMSignalChanged, EventsID.ModeChanged); 
+			CreateCategory(ChangesCategory.ArchiveStorageChanged,	EventsID.ArchiveStorageChanged ); 
+			CreateCategory( ChangesCategory.StrategyModeChanges,	eventSet, EventsID.ModeChanged); 
+			CreateCategory( ChangesCategory.CalculationResultsChange,		EventsID.CalculationResultsChange, EventsID.StrategyChange, EventsID.StrategiesCollectionChange, EventsID.SignalsCollectionChange, EventsID.PMMSignalChanged, EventsID.ModeChanged); 
 
-			CreateCategory( ChangesCategory.equitySelectionChanged, EventsID.CurrentSelectionChange);
-			CreateCategory( ChangesCategory.strategytRosterChange,	EventsID.StrategiesCollectionChange);
-			CreateCategory( ChangesCategory.gridErroneousRows,		EventsID.GridErroneousRows );
+			CreateCategory( ChangesCategory.CurrentSelectionChange, EventsID.CurrentSelectionChange);
+			CreateCategory( ChangesCategory.StrategiesCollectionChange,	EventsID.StrategiesCollectionChange);
+			CreateCategory( ChangesCategory.GridErroneousRows,		EventsID.GridErroneousRows );
+			CreateCategory( ChangesCategory.GridContentChange,		EventsID.GridContentChange );
 
-			CreateCategory( ChangesCategory.strategiesNamesChanges, EventsID.StrategyNameChanged, EventsID.StrategyChange); 
-            CreateCategory( ChangesCategory.defaultSymbolInfoChanges, EventsID.DefaultSymbolInfoChange);
+			CreateCategory( ChangesCategory.StrategyNameChanged, EventsID.StrategyNameChanged, EventsID.StrategyChange); 
+            CreateCategory( ChangesCategory.DefaultSymbolInfoChange, EventsID.DefaultSymbolInfoChange);
 
-            CreateCategory( ChangesCategory.workspaceChanged, eventSet, EventsID.WorkspaceChange );
-            CreateCategory( ChangesCategory.workspaceNameChanged, EventsID.WorkspaceNameChange);
-            CreateCategory( ChangesCategory.clipboardChanged,     EventsID.ClipBoardContentChange);
+            CreateCategory( ChangesCategory.WorkspaceChange, eventSet, EventsID.WorkspaceChange );
+            CreateCategory( ChangesCategory.WorkspaceNameChange, EventsID.WorkspaceNameChange);
+            CreateCategory( ChangesCategory.ClipBoardContentChange,     EventsID.ClipBoardContentChange);
 
-            CreateCategory( ChangesCategory.signalsChanges, EventsID.SignalsCollectionChange); 
-            CreateCategory( ChangesCategory.startCalcForPanel, EventsID.StartRTCalc);
-            CreateCategory( ChangesCategory.stopCalcForPanel, EventsID.StopRTCalc);
-            CreateCategory( ChangesCategory.pmmSignalsChanges, EventsID.PMMSignalChanged);
-            CreateCategory( ChangesCategory.modeChanged, EventsID.ModeChanged);
-            CreateCategory( ChangesCategory.probIndicatorInputChanges, EventsID.ProbablySignalsInputsChanged);
+            CreateCategory( ChangesCategory.SignalsCollectionChange, EventsID.SignalsCollectionChange); 
+            CreateCategory( ChangesCategory.StartRTCalc, EventsID.StartRTCalc);
+            CreateCategory( ChangesCategory.StopRTCalc, EventsID.StopRTCalc);
+            CreateCategory( ChangesCategory.PMMSignalChanged, EventsID.PMMSignalChanged);
+            CreateCategory( ChangesCategory.CurrentModeChanged, EventsID.ModeChanged);
+            CreateCategory( ChangesCategory.ProbablySignalsInputsChanged, EventsID.ProbablySignalsInputsChanged);
         }
  
 

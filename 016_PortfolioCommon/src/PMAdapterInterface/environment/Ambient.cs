@@ -23,6 +23,8 @@ namespace PMAdapterInterface.environment
         PMMSignalChanged,
         CurrentModeChanged,
         ProbablySignalsInputsChanged,
+        ArchiveStorageChanged,
+        StrategyModeChanges,
     }
     /// <summary>
     /// Members line up with ChangesCategory by name, not by value; StrategyChange has no category
@@ -47,6 +49,7 @@ namespace PMAdapterInterface.environment
         PMMSignalChanged,
         ModeChanged,
         ProbablySignalsInputsChanged,
+        ArchiveStorageChanged,
     }
     public delegate void ChangesHandler(Object data);
     public interface IChangesNotifier

@@ -14,7 +14,7 @@ namespace PMAdapterInterface.portfolio
   /// Base for one live-running strategy instance; derived classes fill in the status fields and
   /// results and decide in Update whether anything changed.
   /// </summary>
-  public abstract class StrategyAT : IStrategyAT
+  public abstract class StrategyAT : IStrategyAT, IStrategyATControl
   {
     private readonly IPortfolioStrategy m_my_strat;
     private readonly int m_index;

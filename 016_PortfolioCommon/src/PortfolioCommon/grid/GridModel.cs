@@ -1,6 +1,7 @@
 using System;
 
 using ZendeDor;
+using PMAdapterInterface;
 using PMAdapterInterface.portfolio;
 using PMAdapterInterface.environment;
 

@@ -1,0 +1,6 @@
+// Namespaces of other libraries that files here import and use nothing from.
+namespace adapterCommon { }
+namespace PLDataManager { }
+namespace TradingLib.ELTrader { }
+namespace PMAdapterInterface.common { }
+namespace PMAdapterInterface.signals { }
