@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,6 +20,7 @@ using PortfolioExample;
 using Xunit;
 using ZendeDor;
 using Environment = PortfolioCommon.Environment;
+using static Tests.Ui;
 
 namespace Tests
 {
@@ -281,6 +283,124 @@ namespace Tests
             Assert.Equal(2, atrt.BarPerformance.Update());
             atrt.BarPerformance.Update();
             Assert.Equal(new[] { 1.0, 2, 3 }, atrt.BarPerformance.Select(b => b.ClosedEquity));
+        }
+
+        /// <summary>Three running instances: two of Trend, one of Swing; the form shows the control.</summary>
+        T Show<T>(Func<T> create) where T : Control
+        {
+            var atrt = portfolio.ATRTImpl;
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[0], 1, "ES"));
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[0], 2, "YM"));
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[1], 3, "GBPUSD"));
+            var control = create();
+            control.Dock = DockStyle.Fill;
+            var form = new Form { Width = 900, Height = 400 };
+            form.Controls.Add(control);
+            form.Show();
+            Pump();
+            return control;
+        }
+
+        static void Mouse(Control control, string what, Point point)
+        {
+            typeof(Control).GetMethod("OnMouse" + what, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+        }
+
+        static Point At(SourceGrid.Grid grid, int row, int column)
+        {
+            return new Point(Enumerable.Range(0, column).Sum(grid.Columns.GetWidth) + 5, Enumerable.Range(0, row).Sum(r => grid.Rows[r].Height) + 5);
+        }
+
+        static void Wait(int milliseconds)
+        {
+            for (var end = DateTime.UtcNow.AddMilliseconds(milliseconds); DateTime.UtcNow < end; System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void ProgressGridShowsEachRunningStrategyAndItsButtonsRunIt()
+        {
+            var progress = Show(() => new PortfolioCommon.dialogs.RTProgressCtrl(Mode.RT, portfolio));
+            var grid = Get<SourceGrid.Grid>(progress, "GridControl");
+            var text = new Func<int, int, string>((row, column) => Convert.ToString(((SourceGrid.Cells.Cell)grid[row, column]).Value));
+            Assert.Equal(new[] { "Instrument", "Trend", "ES", "YM", "Swing", "GBPUSD" }, Enumerable.Range(0, grid.Rows.Count).Select(r => text(r, 0)));
+            Assert.Equal(new[] { "Flat", "¤0.00", "Running" }, new[] { text(2, 1), text(2, 2), text(2, 6) });
+
+            int redrawn = 0;
+            grid.Invalidated += (sender, e) => ++redrawn;
+            Wait(200);
+            Assert.Equal(0, redrawn);
+            portfolio.ATRTImpl.UpdateImpl();
+            Wait(200);
+            Assert.True(redrawn > 0);
+            Assert.Equal("+2", text(3, 1));
+
+            var ym = (RunningStrategy)portfolio.ATRTImpl.First().Strategies[1];
+            Mouse(grid, "Down", At(grid, 3, 7));
+            Assert.True(ym.Pause);
+            Mouse(grid, "Down", At(grid, 3, 8));
+            Assert.Equal(0, ym.BackTestPerformance.Position);
+            Assert.False(((SourceGrid.Cells.Button)grid[3, 8]).Enabled);
+
+            PMAdapterInterface.CurrentStrategyContext.StrategyCtx current = null;
+            PMAdapterInterface.CurrentStrategyContext.Changed changed = ctx => current = ctx;
+            PMAdapterInterface.CurrentStrategyContext.Instance.EChanged += changed;
+            Mouse(grid, "Down", At(grid, 5, 0));
+            PMAdapterInterface.CurrentStrategyContext.Instance.EChanged -= changed;
+            Assert.Equal(new object[] { 3, "GBPUSD" }, new object[] { current.id, current.SerializedSymbol });
+
+            try
+            {
+                var edge = At(grid, 0, 2);
+                Mouse(grid, "Down", new Point(edge.X - 7, edge.Y));
+                Mouse(grid, "Move", new Point(edge.X + 23, edge.Y));
+                Mouse(grid, "Up", new Point(edge.X + 23, edge.Y));
+                int width = grid.Columns.GetWidth(1);
+                progress.Visible = false;
+                var again = Get<SourceGrid.Grid>(new PortfolioCommon.dialogs.RTProgressCtrl(Mode.RT, portfolio), "GridControl");
+                Assert.Equal(width, again.Columns.GetWidth(1));
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RegistryUtils.SubKeyPath, true).DeleteValue("RTColsSettings", false);
+            }
+        }
+
+        [Fact]
+        public void GraphDrawsThePortfolioLinesAndZoomsWithinItsLimits()
+        {
+            var graph = Show(() => new PortfolioCommon.dialogs.controls.GraphPanel());
+            var time = new DateTime(2026, 12, 11, 9, 0, 0);
+            for (int i = 0; i < 40; ++i)
+                bars.Add(new PortfolioBarPerformance { ClosedEquity = i, OpenProfit = 10, RiskCapital = 100, TimeInTicks = time.AddMinutes(i).Ticks });
+            var lines = new PortfolioCommon.dialogs.controls.PerformanceLines();
+            graph.StartRT(portfolio, lines, "$");
+            var control = Get<ZedGraph.ZedGraphControl>(graph, "zg1");
+            var pane = control.GraphPane;
+            Assert.Equal(new[] { "Initial Capital($)", "Net Profit($)", "Equity($)", "Buying Power($)" }, pane.CurveList.Select(c => c.Label.Text));
+            Assert.Equal(new[] { 100000.0, 100039, 100049, 99949 }, pane.CurveList.Select(c => c.Points[39].Y));
+
+            lines.Equity = new PortfolioCommon.dialogs.controls.LineProperties(Color.Blue);
+            graph.OnLinesChanged(lines);
+            Assert.Equal(Color.Blue.ToArgb(), pane.CurveList["Equity($)"].Color.ToArgb());
+
+            var zoom = (PortfolioCommon.dialogs.controls.ZedGraphControl)control;
+            var center = new MouseEventArgs(MouseButtons.None, 0, (int)(pane.Chart.Rect.Left + pane.Chart.Rect.Width / 2), (int)(pane.Chart.Rect.Top + pane.Chart.Rect.Height / 2), 0);
+            for (int i = 0; i < 30; ++i)
+                zoom.OnZoom(zoom, new MouseEventArgs(MouseButtons.None, 0, center.X, center.Y, -120), false);
+            Assert.True(pane.XAxis.Scale.Min >= 1 && pane.XAxis.Scale.Max <= 39 + 38 / 4.0, pane.XAxis.Scale.Min + ".." + pane.XAxis.Scale.Max);
+            for (int i = 0; i < 60; ++i)
+                zoom.OnZoom(zoom, new MouseEventArgs(MouseButtons.None, 0, center.X, center.Y, 120), false);
+            Assert.True(pane.XAxis.Scale.Max - pane.XAxis.Scale.Min >= 3 - 1e-9);
+
+            Wait(700);
+            portfolio.ATRTImpl.UpdateImpl();
+            Assert.True(Get<bool>(graph, "m_strategies_changed"));
+            Wait(700);
+            graph.StopRT();
+            Assert.Empty(pane.CurveList);
+            portfolio.ATRTImpl.UpdateImpl();
+            Assert.False(Get<bool>(graph, "m_strategies_changed"));
         }
 
         [Fact]

@@ -144,16 +144,15 @@ namespace PortfolioExample
         readonly Random m_random;
         bool m_pause;
 
-        public RunningStrategy(IPortfolioStrategy strategy, int index, string instrument, ATMode mode = ATMode.Async) : base(strategy, index)
+        public RunningStrategy(IPortfolioStrategy strategy, int index, string instrument) : base(strategy, index)
         {
             Instrument = instrument;
             Profile = "Paper";
             Account = "SIM 001";
             Status = "Running";
-            ATMode = mode;
+            ATMode = ATMode.Async;
             ELTraderID = index;
             m_random = new Random(index);
-            m_bt_perf = new StrategyATPerformance { NetProfit = 1000 * index, Position = 1, EntryPrice = 100, Risk = 50 };
         }
 
         public override string SerializedInstrumentChartContent { get { return Instrument; } }
@@ -166,22 +165,20 @@ namespace PortfolioExample
 
         public override void ClosePosition()
         {
-            m_at_perf.NetProfit += m_at_perf.OpenPL;
-            m_at_perf.Position = 0;
-            m_at_perf.OpenPL = 0;
+            m_bt_perf.NetProfit += m_bt_perf.OpenPL;
+            m_bt_perf.Position = 0;
+            m_bt_perf.OpenPL = 0;
+            m_bt_perf.Risk = 0;
         }
 
         public override bool Update()
         {
             if (m_pause)
                 return false;
-            if (m_at_perf.Position == 0)
-            {
-                m_at_perf.Position = m_random.Next(2) == 0 ? -1 : 1;
-                m_at_perf.EntryPrice = 100 + m_random.Next(10);
-            }
-            m_at_perf.OpenPL = Math.Round((m_random.NextDouble() - 0.5) * 500, 2);
-            m_at_perf.Risk = 50 * Math.Abs(m_at_perf.Position);
+            if (m_bt_perf.Position == 0)
+                m_bt_perf.Position = m_random.Next(2) == 0 ? -1 : 2;
+            m_bt_perf.OpenPL = Math.Round(m_bt_perf.OpenPL + (m_random.NextDouble() - 0.45) * 300, 2);
+            m_bt_perf.Risk = 500 * Math.Abs(m_bt_perf.Position);
             return true;
         }
 

@@ -16,12 +16,14 @@ namespace PortfolioExample
     {
         static PortfolioCommon.Environment env;
         static Portfolio portfolio;
+        static readonly Bars bars = new Bars();
 
+        /// <param name="args">show [SECONDS]: then shows the portfolio's strategies running, for that long or until closed</param>
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
             using (env = new PortfolioCommon.Environment())
-            using (portfolio = new Portfolio(env, new Bars(), new[] { "Trend", "ES", "NQ", "YM" }, new[] { "Swing", "EURUSD", "GBPUSD" }))
+            using (portfolio = new Portfolio(env, bars, new[] { "Trend", "ES", "NQ", "YM" }, new[] { "Swing", "EURUSD", "GBPUSD" }))
             {
                 env.PortfolioManager = portfolio;
                 env.DataMediator.Subscribe(ChangesCategory.CurrentSelectionChange, data => Console.WriteLine("  selection: " + Selection()));
@@ -40,7 +42,51 @@ namespace PortfolioExample
                 Step("select the row of NQ and clear it", () => { env.DataMediator.SelectTrSymbol(0, 1); Run(CommandID.ClearInstrument); });
                 Step("switch to real-time calculation", () => env.CurrentMode = Mode.RT);
                 Step("switch back", () => env.CurrentMode = Mode.Original);
+                if (args.Length > 0 && args[0] == "show")
+                    Show(args.Length > 1 ? int.Parse(args[1]) : 0);
             }
+        }
+
+        /// <summary>
+        /// Runs the strategies on three instruments and shows their progress and the portfolio's
+        /// performance graph; each second the strategies move and the portfolio gets a bar.
+        /// </summary>
+        static void Show(int seconds)
+        {
+            var atrt = portfolio.ATRTImpl;
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[0], 1, "ES"));
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[0], 2, "YM"));
+            atrt.AddRTStrategy(new RunningStrategy(portfolio.Strategies[1], 3, "GBPUSD"));
+            var instances = atrt.SelectMany(s => Enumerable.Range(0, s.Strategies.Count).Select(i => s.Strategies[i])).ToList();
+            var time = DateTime.Today.AddHours(9);
+            Action tick = () =>
+            {
+                atrt.UpdateImpl();
+                bars.Add(new PortfolioBarPerformance
+                {
+                    ClosedEquity = instances.Sum(s => s.BackTestPerformance.NetProfit),
+                    OpenProfit = instances.Sum(s => s.BackTestPerformance.OpenPL),
+                    RiskCapital = instances.Sum(s => s.BackTestPerformance.Risk),
+                    TimeInTicks = (time = time.AddMinutes(1)).Ticks
+                });
+            };
+            for (int i = 0; i < 30; ++i)
+                tick();
+
+            portfolio.PortfolioProperties.Currency.Value = "USD";
+            var form = new Form { Text = "Portfolio", Width = 900, Height = 640 };
+            var graph = new PortfolioCommon.dialogs.controls.GraphPanel { Dock = DockStyle.Fill };
+            var progress = new PortfolioCommon.dialogs.RTProgressCtrl(Mode.AT, portfolio) { Dock = DockStyle.Top, Height = 200 };
+            form.Controls.Add(graph);
+            form.Controls.Add(progress);
+            graph.StartRT(portfolio, new PortfolioCommon.dialogs.controls.PerformanceLines(), portfolio.PortfolioProperties.Currency.ValueSign);
+            var timer = new Timer { Interval = 1000, Enabled = true };
+            timer.Tick += (s, e) => tick();
+            if (seconds > 0)
+                new Timer { Interval = seconds * 1000, Enabled = true }.Tick += (s, e) => form.Close();
+            Application.Run(form);
+            timer.Dispose();
+            graph.StopRT();
         }
 
         static GridRangeOwned Cells(int strategy, int from_row, int from_column, int to_row, int to_column)

@@ -4,3 +4,5 @@ namespace PLDataManager { }
 namespace TradingLib.ELTrader { }
 namespace PMAdapterInterface.common { }
 namespace PMAdapterInterface.signals { }
+namespace PLTypes { }
+namespace PortfolioCommon.dialogs.Presenter.tabs { }

@@ -1,6 +1,6 @@
 using SourceGrid.Cells;
 using SourceGrid.Cells.Controllers;
-using RTProgress;
+using static PortfolioCommon.RTProgress;
 
 using System.Drawing;
 using DevAge.Drawing;

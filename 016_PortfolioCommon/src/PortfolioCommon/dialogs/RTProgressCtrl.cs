@@ -11,7 +11,7 @@ using ZendeDor;
 using SourceGrid;
 using SourceGrid.Cells;
 using SourceGrid.Cells.Views;
-using SourceGrid.Grid;
+using static SourceGrid.Grid;
 using Cell = SourceGrid.Cells.Cell;
 
 namespace PortfolioCommon.dialogs
@@ -67,7 +67,7 @@ namespace PortfolioCommon.dialogs
                     // and strategy header rows have no such Tag and are ignored.
                     Pair<IStrategyData, int> payload = GridControl.Rows[pos.Row].Tag as Pair<IStrategyData, int>;
                     if (null != payload)
-                        CurrentStrategyContext.Instance.SetCurrent(payload.First.RawItem(payload.Second));
+                        PMAdapterInterface.CurrentStrategyContext.Instance.SetCurrent(payload.First.RawItem(payload.Second));
 
                 }
                 );
@@ -195,7 +195,7 @@ namespace PortfolioCommon.dialogs
             int cnt = m_portfolio_at.Count;
             for (int i = 0; i < cnt; ++i)
             {
-                AddStrategyAT(m_portfolio_at[i], m_portfolio_manager.PortfolioProperties);
+                AddStrategyAT(System.Linq.Enumerable.ElementAt(m_portfolio_at, i), m_portfolio_manager.PortfolioProperties);
             }
             GridControl.DrawLastRowBorder();
         }
