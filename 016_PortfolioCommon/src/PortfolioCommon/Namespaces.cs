@@ -1,4 +1,4 @@
-// Namespaces of other libraries that files here import and use nothing from.
+// Namespaces that files here import and use nothing from.
 namespace adapterCommon { }
 namespace PLDataManager { }
 namespace TradingLib.ELTrader { }
