@@ -4,15 +4,36 @@ using ATPluginInterfaceInterop;
 
 namespace Host
 {
+    /// <summary>The parameters that the host keeps for a trading plug-in, and gives its property window to edit.</summary>
+    public abstract class ParamsSession : Session, MTPA_HOST_ITradingPlugin
+    {
+        object m_connection_params;
+        object m_additional_params;
+
+        protected ParamsSession(TextWriter output) : base(output) { }
+
+        public object ConnectionParams
+        {
+            get { return m_connection_params; }
+            set { Call("set ConnectionParams", value); m_connection_params = value; }
+        }
+
+        public object TraderAdditionalParams
+        {
+            get { return m_additional_params; }
+            set { Call("set TraderAdditionalParams", value); m_additional_params = value; }
+        }
+
+        public virtual object Plugin { get { return null; } }
+    }
+
     /// <summary>
     /// The host's side of a trading plug-in's property window created on its own: the parameters
     /// the host keeps for the plug-in, and the window's calls.
     /// </summary>
-    public class PropertiesHost : Session, MTPA_HOST_ITradingPlugin
+    public class PropertiesHost : ParamsSession
     {
         readonly MTPA_ITradingPluginPropertiesWindow2 m_window;
-        object m_connection_params;
-        object m_additional_params;
 
         public PropertiesHost(MTPA_ITradingPluginPropertiesWindow2 window, TextWriter output) : base(output)
         {
@@ -44,19 +65,5 @@ namespace Host
             }
             return true;
         }
-
-        public object ConnectionParams
-        {
-            get { return m_connection_params; }
-            set { Call("set ConnectionParams", value); m_connection_params = value; }
-        }
-
-        public object TraderAdditionalParams
-        {
-            get { return m_additional_params; }
-            set { Call("set TraderAdditionalParams", value); m_additional_params = value; }
-        }
-
-        public object Plugin { get { return null; } }
     }
 }

@@ -12,7 +12,7 @@ namespace Host
     /// The host's side of a trading plug-in: its events, its parameters store for the property
     /// window, and the commands that make the host's calls.
     /// </summary>
-    public class TradingHost : Session, MTPA_HOST_ITradingPluginEvents3, MTPA_HOST_ITradingPlugin, ITC_ProfileBroker
+    public class TradingHost : ParamsSession, MTPA_HOST_ITradingPluginEvents3, ITC_ProfileBroker
     {
         /// <summary>The host's quotes, under the data feed name the paper trading plug-in uses by default.</summary>
         public static readonly QuoteFeed Quotes = new QuoteFeed();
@@ -23,8 +23,6 @@ namespace Host
         }
 
         readonly MTPA_ITradingPlugin m_plugin;
-        object m_connection_params;
-        object m_additional_params;
 
         readonly string m_profile;
 
@@ -51,12 +49,12 @@ namespace Host
         #region ITC_ProfileBroker: the trading center's manual trading and commands
         public int PlaceOrder(string symbol, string account, MTPA_SOrder3 order)
         {
-            return ((MTPA_ITradingPlugin3)m_plugin).PlaceOrder(0, symbol, account, m_additional_params, order);
+            return ((MTPA_ITradingPlugin3)m_plugin).PlaceOrder(0, symbol, account, TraderAdditionalParams, order);
         }
 
         public void ModifyOrder(int id, MTPA_SOrder3 order, MTPA_ModifiableOrderFields fields)
         {
-            ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, id, null, null, m_additional_params, order, fields);
+            ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, id, null, null, TraderAdditionalParams, order, fields);
         }
 
         public void CancelOrder(int id)
@@ -77,7 +75,7 @@ namespace Host
                     ShowProperties(false);
                     break;
                 case "connect":
-                    m_plugin.Connect(m_connection_params);
+                    m_plugin.Connect(ConnectionParams);
                     break;
                 case "disconnect":
                     m_plugin.Disconnect();
@@ -96,11 +94,11 @@ namespace Host
                     ((MTPA_ITradingPluginSymbology)m_plugin).UnsubscribeFromRT(a[0]);
                     break;
                 case "place":
-                    Print("PlaceOrder -> " + plugin3.PlaceOrder(0, a[3], Option(a, "account"), m_additional_params, Order(a)));
+                    Print("PlaceOrder -> " + plugin3.PlaceOrder(0, a[3], Option(a, "account"), TraderAdditionalParams, Order(a)));
                     break;
                 case "modify":
                     var order = new MTPA_SOrder3 { Quantity = int.Parse(a[1]), LimitPrice = Number(Option(a, "limit") ?? "0"), StopPrice = Number(Option(a, "stop") ?? "0") };
-                    ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, int.Parse(a[0]), Option(a, "symbol"), Option(a, "account"), m_additional_params, order,
+                    ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, int.Parse(a[0]), Option(a, "symbol"), Option(a, "account"), TraderAdditionalParams, order,
                         MTPA_ModifiableOrderFields.fQty | MTPA_ModifiableOrderFields.fPrice);
                     break;
                 case "cancel":
@@ -188,21 +186,7 @@ namespace Host
             return double.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        #region MTPA_HOST_ITradingPlugin
-        public object ConnectionParams
-        {
-            get { return m_connection_params; }
-            set { Call("set ConnectionParams", value); m_connection_params = value; }
-        }
-
-        public object TraderAdditionalParams
-        {
-            get { return m_additional_params; }
-            set { Call("set TraderAdditionalParams", value); m_additional_params = value; }
-        }
-
-        public object Plugin { get { return m_plugin; } }
-        #endregion
+        public override object Plugin { get { return m_plugin; } }
 
         #region MTPA_HOST_ITradingPluginEvents3: printed, and told to the trading center
         static ETM_OrderState State(MTPA_OrdrsStatus status)
