@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Xunit;
 
 namespace Tests
 {
@@ -91,6 +93,18 @@ namespace Tests
                 Thread.Sleep(50);
             }
             throw new TimeoutException("no " + type_name + " window");
+        }
+
+        /// <summary>Pumps window messages until the condition holds.</summary>
+        public static void Until(Func<bool> condition, [CallerLineNumber] int line = 0)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(15);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "timed out at line " + line);
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
         }
 
         public static T Get<T>(object owner, string field)

@@ -313,8 +313,8 @@ namespace Tests
 
         static void Wait(int milliseconds)
         {
-            for (var end = DateTime.UtcNow.AddMilliseconds(milliseconds); DateTime.UtcNow < end; System.Threading.Thread.Sleep(10))
-                Application.DoEvents();
+            var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            Until(() => DateTime.UtcNow >= end);
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using ATCenterProxy.interop;
@@ -35,18 +34,6 @@ namespace Tests
         public void Dispose()
         {
             host.Close();
-        }
-
-        /// <summary>Pumps window messages until the condition holds.</summary>
-        static void Until(Func<bool> condition, [CallerLineNumber] int line = 0)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(15);
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < deadline, "timed out at line " + line);
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         int Place(string command)
