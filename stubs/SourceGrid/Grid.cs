@@ -106,12 +106,7 @@ namespace SourceGrid
                 get
                 {
                     var first = FirstVisibleScrollableRow;
-                    if (first == null)
-                        return null;
-                    int last = first.Value;
-                    for (int y = m_grid.FixedHeight + Items[last].Height; last + 1 < Count && y < m_grid.ClientSize.Height; y += Items[last].Height)
-                        ++last;
-                    return last;
+                    return first == null ? first : Math.Max(first.Value, m_grid.VisibleRows().Last().Key);
                 }
             }
         }
