@@ -90,7 +90,7 @@ namespace Tests
         [Fact]
         public void ResetRestoresTheDefaultBalanceAndClearsTheAccount()
         {
-            host.ConnectionParams = "IQFeed|" + Guid.NewGuid();
+            host.Execute("params IQFeed|" + Guid.NewGuid());
             host.Execute("connect");
             host.Execute("subscribe " + Symbol("RS"));
             host.Execute("quote RS 10 11 10");
@@ -99,6 +99,11 @@ namespace Tests
             host.Execute("quote RS 20 21 20");
             host.Execute("place sell market 100 " + Symbol("RS"));
             log.WaitFor("OnAccountUpdates", "AA_Balance", "100900");
+            host.Execute("disconnect");
+            // The host's connection parameters bring the same account back on the next connect.
+            host.Execute("connect");
+            host.Execute("update accounts");
+            Assert.EndsWith("AA_Balance, 100900)", log.Lines.Last(l => l.Contains("AA_Balance")));
             host.Execute("disconnect");
             int positions = log.Matching("OnMarketPosition").Length;
 

@@ -25,6 +25,15 @@ namespace Host
         }
 
         public virtual object Plugin { get { return null; } }
+
+        /// <summary>params TEXT: the connection string the host keeps, as the host hands it on.</summary>
+        protected override bool Run(string command, string[] a)
+        {
+            if (command != "params")
+                return false;
+            ConnectionParams = Rest;
+            return true;
+        }
     }
 
     /// <summary>
@@ -44,9 +53,6 @@ namespace Host
         {
             switch (command)
             {
-                case "params":
-                    ConnectionParams = Rest;
-                    break;
                 case "defaults":
                     Print("SetDefaultProperties -> " + m_window.SetDefaultProperties(this, new MTPA_MCSymbolInfo2()));
                     break;
@@ -61,7 +67,7 @@ namespace Host
                     }
                     break;
                 default:
-                    return false;
+                    return base.Run(command, a);
             }
             return true;
         }

@@ -125,7 +125,7 @@ namespace Host
                     Print("get_BrokerSymbolName -> " + symbology.get_BrokerSymbolName(symbol_info));
                     break;
                 default:
-                    return false;
+                    return base.Run(command, a);
             }
             return true;
         }
