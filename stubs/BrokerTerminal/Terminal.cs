@@ -22,7 +22,7 @@ namespace BrokerTerminal
         class Symbol
         {
             public string Code, Exchange, Category, Description, Currency;
-            public double Tick, Bid, Ask, Last, Open, High, Low, Volume;
+            public double Tick, PointValue, Bid, Ask, Last, Open, High, Low, Volume;
             /// <summary>Minute closes of the last days and daily closes of the last year, oldest first.</summary>
             public readonly SortedDictionary<DateTime, double[]> Minutes = new SortedDictionary<DateTime, double[]>();
             public readonly SortedDictionary<DateTime, double[]> Days = new SortedDictionary<DateTime, double[]>();
@@ -68,15 +68,15 @@ namespace BrokerTerminal
             if (address == "127.0.0.1")
                 m_http.Prefixes.Add(string.Format("http://localhost:{0}/", http_port));
             m_prices = new TcpListener(IPAddress.Parse(address), price_port);
-            Add("FGBLM3", "EUX", "15", "Euro-Bund Future Jun 3", "EUR", 0.01, 131.50);
-            Add("FIBM3", "DER", "15", "FTSE MIB Future Jun 3", "EUR", 5, 27500);
-            Add("ENI", "MTA", "1", "Eni", "EUR", 0.002, 13.20);
-            Add("EURUSD", "FOREX", "FOREX", "Euro / US Dollar", "USD", 0.0001, 1.0850);
+            Add("FGBLM3", "EUX", "15", "Euro-Bund Future Jun 3", "EUR", 0.01, 1000, 131.50);
+            Add("FIBM3", "DER", "15", "FTSE MIB Future Jun 3", "EUR", 5, 5, 27500);
+            Add("ENI", "MTA", "1", "Eni", "EUR", 0.002, 1, 13.20);
+            Add("EURUSD", "FOREX", "FOREX", "Euro / US Dollar", "USD", 0.0001, 100000, 1.0850);
         }
 
-        void Add(string code, string exchange, string category, string description, string currency, double tick, double price)
+        void Add(string code, string exchange, string category, string description, string currency, double tick, double point_value, double price)
         {
-            var s = new Symbol { Code = code, Exchange = exchange, Category = category, Description = description, Currency = currency, Tick = tick, Walk = new Random(code.GetHashCode()) };
+            var s = new Symbol { Code = code, Exchange = exchange, Category = category, Description = description, Currency = currency, Tick = tick, PointValue = point_value, Walk = new Random(code.GetHashCode()) };
             var now = DateTime.UtcNow;
             var day = now.Date.AddDays(-365);
             double close = price;
@@ -207,12 +207,13 @@ namespace BrokerTerminal
             return string.Format(Inv, "O;{0};{1};{2};{3};{4};{5};{6};{7};{8}", o.Id, o.Number, o.Symbol, o.Sign, o.Quantity, o.Limit, o.ExecQuantity, o.ExecPrice, o.Status);
         }
 
+        /// <summary>A position's line; its open P/L is money, in the symbol's point value.</summary>
         string PositionLine(Tuple<string, string> key)
         {
             var pos = m_positions[key];
             var s = m_symbols[key.Item2];
             double price = pos[0] > 0 ? s.Bid : s.Ask;
-            return string.Format(Inv, "P;{0};{1};{2};{3};{4}", key.Item1, key.Item2, pos[0], pos[1], pos[0] == 0 ? 0 : Math.Round((price - pos[1]) * pos[0], 6));
+            return string.Format(Inv, "P;{0};{1};{2};{3};{4}", key.Item1, key.Item2, pos[0], pos[1], pos[0] == 0 ? 0 : Math.Round((price - pos[1]) * pos[0] * s.PointValue, 6));
         }
         #endregion
 
