@@ -1,3 +1,5 @@
+// Stand-in for the broker's client library (OEC.API), which is not available here: the client
+// with its own small in-process market, read from market.txt.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -102,7 +104,7 @@ namespace OEC.API
             var group = m_groups.FirstOrDefault(g => g.Name == f[4]);
             if (group == null)
                 m_groups.Add(group = new ContractGroup { Name = f[4] });
-            var bc = group.BaseContracts.FirstOrDefault(b => b.Symbol == f[2]);
+            var bc = group.BaseContracts.FirstOrDefault(b => b.Symbol == f[2] && b.ContractKind == kind);
             if (bc == null)
                 group.BaseContracts.Add(bc = new BaseContract { Symbol = f[2], ContractKind = kind });
             var c = new Contract
