@@ -1,3 +1,5 @@
+// Stand-in for the broker's trading terminal (see Terminal.cs): starts it on the address given, and
+// reads quote commands on its input.
 using System;
 using System.Globalization;
 

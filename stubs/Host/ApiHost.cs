@@ -1,3 +1,5 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): the native plug-in's
+// side of the PRILEDEX API server.
 using System;
 using System.Globalization;
 using System.IO;
@@ -24,18 +26,6 @@ namespace Host
             m_api = api;
             foreach (var e in api.GetType().GetEvents())
                 e.AddEventHandler(api, Delegate.CreateDelegate(e.EventHandlerType, this, GetType().GetMethod(e.Name)));
-        }
-
-        static double Number(string text) { return double.Parse(text, CultureInfo.InvariantCulture); }
-
-        static DateTime Time(string text)
-        {
-            return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-        }
-
-        static string Option(string[] a, string name, string otherwise)
-        {
-            return a.Where(w => w.StartsWith(name + "=")).Select(w => w.Substring(name.Length + 1)).DefaultIfEmpty(otherwise).First();
         }
 
         static TORLAFENSubscrType Subscription(string kind)

@@ -1,3 +1,5 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): its side of a data-feed
+// supplier.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,16 +39,6 @@ namespace Host
         }
 
         /// <summary>Options as name=value after the positional arguments.</summary>
-        static string Option(string[] a, string name, string otherwise)
-        {
-            return a.Where(w => w.StartsWith(name + "=")).Select(w => w.Substring(name.Length + 1)).DefaultIfEmpty(otherwise).First();
-        }
-
-        static DateTime Time(string text)
-        {
-            return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-        }
-
         void Advise(int id, string symbol, string[] a, Resolution resolution, int size, DateTime from, DateTime to)
         {
             int jd_from, t_from, jd_to, t_to;

@@ -2,10 +2,12 @@
 // as COM would, by ProgId, CLSID or class name, plays the host's side of its interfaces by
 // printing every call it receives, and turns typed commands into the host's calls.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 
 namespace Host
 {
@@ -117,7 +119,8 @@ namespace Host
         /// <summary>Runs one command line; false ends the session.</summary>
         public bool Execute(string line)
         {
-            var words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            // Words are split at spaces; a quoted argument ("ESZ6 C4600") stands as one.
+            var words = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
             if (words.Length == 0)
                 return true;
             if (words[0] == "quit")
@@ -154,6 +157,23 @@ namespace Host
             Print("<- " + name + "(" + string.Join(", ", values.Select(Show)) + ")");
         }
 
+        /// <summary>The value of a NAME=VALUE argument.</summary>
+        protected static string Option(string[] a, string name, string otherwise = null)
+        {
+            return a.Where(w => w.StartsWith(name + "=")).Select(w => w.Substring(name.Length + 1)).DefaultIfEmpty(otherwise).First();
+        }
+
+        protected static double Number(string text)
+        {
+            return double.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A time given in UTC.</summary>
+        protected static DateTime Time(string text)
+        {
+            return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+        }
+
         protected static string Show(object value)
         {
             if (value == null) return "null";
@@ -163,7 +183,7 @@ namespace Host
             var type = value.GetType();
             if (type.IsValueType && !type.IsPrimitive && !type.IsEnum && type != typeof(DateTime) && type != typeof(decimal))
                 return "{" + string.Join(", ", type.GetFields().Select(f => f.Name + "=" + Show(f.GetValue(value)))) + "}";
-            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,3 +1,5 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): the parameters it keeps
+// for a trading plug-in, and its side of a property window opened on its own.
 using System.IO;
 using System.Runtime.InteropServices;
 using ATPluginInterfaceInterop;

@@ -1,3 +1,5 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): its real-time quotes,
+// as a data feed of the paper trading engine.
 using System.Collections.Generic;
 using PaperTrading;
 

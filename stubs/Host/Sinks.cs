@@ -1,3 +1,5 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): the listeners it
+// implements at run time for interfaces that only a plug-in's assembly can name.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -1,8 +1,11 @@
+// Part of the stand-in for the trading platform (the host; see Program.cs): its side of a trading
+// plug-in, and the trading center's profile that trades through it.
 using System;
-using System.Globalization;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using ATCenterProxy.interop;
 using ATPluginInterfaceInterop;
 
@@ -28,7 +31,7 @@ namespace Host
 
         /// <summary>The name of the trading profile that trades through this plug-in.</summary>
         public string Profile { get { return m_profile; } }
-        readonly System.Collections.Generic.Dictionary<string, double[]> m_quotes = new System.Collections.Generic.Dictionary<string, double[]>();
+        readonly Dictionary<string, double[]> m_quotes = new Dictionary<string, double[]>();
 
         public TradingHost(MTPA_ITradingPlugin plugin, TextWriter output) : base(output)
         {
@@ -113,8 +116,8 @@ namespace Host
                     break;
                 case "trademanager":
                     // The trading center's trade manager window, as the platform shows it.
-                    var form = new System.Windows.Forms.Form { Text = "Trade Manager", Width = 960, Height = 420 };
-                    form.Controls.Add(new ZendeDor.TradeManager.Binding.TradeManagerControl { Dock = System.Windows.Forms.DockStyle.Fill });
+                    var form = new Form { Text = "Trade Manager", Width = 960, Height = 420 };
+                    form.Controls.Add(new ZendeDor.TradeManager.Binding.TradeManagerControl { Dock = DockStyle.Fill });
                     form.Show();
                     TradeManagerWindow = form;
                     break;
@@ -131,7 +134,7 @@ namespace Host
         }
 
         /// <summary>The trade manager window that the trademanager command opened.</summary>
-        public System.Windows.Forms.Form TradeManagerWindow { get; private set; }
+        public Form TradeManagerWindow { get; private set; }
 
         /// <summary>
         /// As the host does: creates the property window by the CLSID the plug-in reports, sets the
@@ -174,16 +177,6 @@ namespace Host
                 TIFType = MTPA_OrdrTimeInForce.eMTPA_TIF_DAY,
                 FromEntryID = -1
             };
-        }
-
-        static string Option(string[] a, string name)
-        {
-            return a.Where(w => w.StartsWith(name + "=")).Select(w => w.Substring(name.Length + 1)).FirstOrDefault();
-        }
-
-        static double Number(string text)
-        {
-            return double.Parse(text, CultureInfo.InvariantCulture);
         }
 
         public override object Plugin { get { return m_plugin; } }
