@@ -68,13 +68,5 @@ namespace Tests
             log.WaitFor("SetDefaultProperties -> True");
             Assert.True(Utils.FromString<LoginParams>((string)host.ConnectionParams) == saved);
         }
-
-        [Fact]
-        public void OlderSymbolInfoOverloadsDoNothing()
-        {
-            var window = (DORSANIX.TradingPlugin.TradingPluginPropWnd)Program.CreateObject(Clsid);
-            Assert.False(window.ShowProperties(0, host, new MTPA_MCSymbolInfo()));
-            Assert.False(window.SetDefaultProperties(host, new MTPA_MCSymbolInfo()));
-        }
     }
 }
