@@ -38,7 +38,6 @@ namespace Host
             m_feed.Unadvise();
         }
 
-        /// <summary>Options as name=value after the positional arguments.</summary>
         void Advise(int id, string symbol, string[] a, Resolution resolution, int size, DateTime from, DateTime to)
         {
             int jd_from, t_from, jd_to, t_to;
