@@ -198,7 +198,7 @@ namespace PluginCommon
 
                 // process for fix 102,d5; 109,q5; 115.5,h5
                 string strFac;
-                // For 'u' a numerator with a half (e.g. 12.5/32 gives .125) is shortened when
+                // For 'u' a numerator with a quarter (e.g. 12.25/32 gives .1225) is shortened when
                 // exactly four decimals end in 25 or 75, dropping the last 5. ToDecimal puts that
                 // 5 back. The separator check covers both '.' and ',' because ToString follows the
                 // current culture.
@@ -296,16 +296,21 @@ namespace PluginCommon
                 SPriceScaleItem iPriceScale = CPriceScaleTable.GetPriceScale(lPriceScaleCode);
 
 
-                if (iPriceScale.m_fPrecision > 0)
+                if (iPriceScale.m_lDenominator <= 0)
+                {
+                    result = _fractional;
+                }
+                else if (iPriceScale.m_fPrecision > 0)
                 {
                     //process for fix 102,d5; 109,q5; 115.5,h5  (add 5 for fix the round problem)
                     string strFac;
-                    // Restores the 5 that ToFractional drops for 'u' when the last digit is 2 or
-                    // 7, so .125 is read back instead of .12.
+                    // Restores the 5 that ToFractional drops for 'u' when three decimals end in 2
+                    // or 7, so .1225 is read back instead of .122.
                     if (lPriceScaleCode == 'u')
                     {
                         strFac = _fractional.ToString();
-                        if (strFac[strFac.Length - 1] == '2' ||  strFac[strFac.Length - 1] == '7' )
+                        if ((strFac[strFac.Length - 1] == '2' ||  strFac[strFac.Length - 1] == '7') && strFac.Length >= 4
+                            && (strFac[strFac.Length - 4] == '.' || strFac[strFac.Length - 4] == ','))
                         {
                             strFac = strFac + '5';
 
