@@ -194,9 +194,9 @@ namespace AlvoLin
             if (bDebug)
                 OnFeedLogMessage(String.Format("UnsubscribeToRT {0}", BrokerSymbolName));
 
-            // Only symbols already in the real-time map are unsubscribed, and only when the symbol
-            // is not a key of portfolio.
-            if (m_real_time_map.ContainsKey(BrokerSymbolName) && !portfolio.ContainsKey(BrokerSymbolName))
+            // Only symbols already in the real-time map are unsubscribed, and only when no account
+            // in portfolio holds the symbol.
+            if (m_real_time_map.ContainsKey(BrokerSymbolName) && !portfolio.Values.Any(p => p.ContainsKey(BrokerSymbolName)))
             {
                 RealTimeRequest request = new RealTimeRequest(0, BrokerSymbolName,
                     SymbolCategory.UNDEFINED, "UNDEF", Field.REALTIME,
@@ -762,10 +762,10 @@ namespace AlvoLin
                                         };
 
                                         // An adopted order is assigned to the first account in the
-                                        // list. If the list is empty, FirstOrDefault gives a
-                                        // default pair and reading its Value throws. The outer
-                                        // catch then logs the error.
-                                        string acc = m_account_list.FirstOrDefault().Value.number;
+                                        // list, under its display name. If the list is empty, the
+                                        // account is reported as an empty string.
+                                        var first_acc = m_account_list.FirstOrDefault();
+                                        string acc = first_acc.Value != null ? IWUtils.CreateAccountName(first_acc.Value) : "";
                                         // The broker order number becomes the host id, narrowed to
                                         // int.
                                         int mc_orderid = (int)ord.order_number;
