@@ -54,7 +54,7 @@ namespace AlvoLin
 			do
 			{
 				pos_s = _acc.IndexOf( "/\\" ); 
-				if ( pos_s > 0 )
+				if ( pos_s >= 0 )
 				{
 					if ( _acc.Length > 2 )
 					{
