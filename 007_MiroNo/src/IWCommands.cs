@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -98,7 +99,7 @@ namespace MiroNo
                                             // then retried with '.' and ',' swapped, so "12.5" and
                                             // "12,5" both parse under either decimal separator. If
                                             // both fail the strike stays at its default.
-                                            symbol.strike = decimal.Parse(substr);
+                                            symbol.strike = decimal.Parse(substr, NumberStyles.Number & ~NumberStyles.AllowThousands);
                                         }
                                         catch (Exception)
                                         {
@@ -112,7 +113,7 @@ namespace MiroNo
                                             }
                                             try
                                             {
-                                                symbol.strike = decimal.Parse(substr);
+                                                symbol.strike = decimal.Parse(substr, NumberStyles.Number & ~NumberStyles.AllowThousands);
                                             }
                                             catch (Exception) { }
                                         }
@@ -141,7 +142,7 @@ namespace MiroNo
                                         {
                                             // Same two-step parse as the strike: current culture
                                             // first, then the swapped separator.
-                                            symbol.tick = decimal.Parse(substr);
+                                            symbol.tick = decimal.Parse(substr, NumberStyles.Number & ~NumberStyles.AllowThousands);
                                         }
                                         catch (Exception)
                                         {
@@ -155,7 +156,7 @@ namespace MiroNo
                                             }
                                             try
                                             {
-                                                symbol.tick = decimal.Parse(substr);
+                                                symbol.tick = decimal.Parse(substr, NumberStyles.Number & ~NumberStyles.AllowThousands);
                                             }
                                             catch (Exception) { }
                                         }
