@@ -332,7 +332,7 @@ namespace MiroNo
                         try
                         {
                             // Set before connecting so later iterations do not start a second
-                            // attempt. OnConnect and OnDisconnect clear it.
+                            // attempt. OnConnect, OnDisconnect and a failed attempt clear it.
                             bPendingConnect = true;
                             if (port != 12366)
                             {
@@ -353,6 +353,7 @@ namespace MiroNo
                         catch (Exception exp)
                         {
                             Main.LogException(exp);
+                            bPendingConnect = false;
                         }
                         m_lock.ExitWriteLock();
                     }
