@@ -582,8 +582,8 @@ namespace MiroNo
 
         /// <summary>
         /// Tries "." decimal format, then the current culture, then swaps '.' and ',' and retries;
-        /// returns 0 if all fail, so 0 also means unparseable. "1,5" on an English system becomes
-        /// 15 on the second attempt because ',' is taken as a group separator there.
+        /// returns 0 if all fail, so 0 also means unparseable. The second attempt accepts no group
+        /// separator, so "1,5" on an English system becomes 1.5 on the third attempt.
         /// </summary>
         public decimal Parse(string tmp)
         {
@@ -596,7 +596,7 @@ namespace MiroNo
             {
                 try
                 {
-                    result = decimal.Parse(tmp, System.Globalization.NumberFormatInfo.CurrentInfo);
+                    result = decimal.Parse(tmp, NumberStyles.Number & ~NumberStyles.AllowThousands, System.Globalization.NumberFormatInfo.CurrentInfo);
                 }
                 catch (Exception ex)
                 {
