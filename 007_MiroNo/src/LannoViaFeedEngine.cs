@@ -337,7 +337,8 @@ namespace MiroNo
             }
 
             if (m_FeedState == FeedState.FEED_CONNECTED
-                || m_FeedState == FeedState.FEED_AUTHENFICATED)
+                || m_FeedState == FeedState.FEED_AUTHENFICATED
+                || m_FeedState == FeedState.FEED_SHUTDOWN)
             {
                 //we need to close sockets anyway
                 try
@@ -593,10 +594,10 @@ namespace MiroNo
                             if (m_real_time_map.ContainsKey(rt.symbol))
                             {
                                 // The stop command is sent only when the last subscriber for the
-                                // symbol leaves.
+                                // symbol leaves, wrapped as that subscriber's init was.
                                 if (m_real_time_map[rt.symbol].Count == 1)
                                 {
-                                    string aut = string.Format("stop ?{0}?\r\n", rt.symbol);
+                                    string aut = string.Format(IWUtils.GetIWCategory(m_real_time_map[rt.symbol][0].category).Contains("FOREX") ? "stop ${0}$\r\n" : "stop ?{0}?\r\n", rt.symbol);
                                     socket_engine.Send(aut);
 
                                     m_real_time_map[rt.symbol].Remove(rt);
@@ -680,6 +681,22 @@ namespace MiroNo
                 catch(Exception e)
                 {
                     SiAuto.Main.LogException(e);
+                    HistoryRequest failed_hr = item as HistoryRequest;
+                    if (failed_hr != null && m_on_history_data != null)
+                    {
+                        try
+                        {
+                            HistoryData empty_reply = new HistoryData();
+                            empty_reply.id = failed_hr.id;
+                            empty_reply.resoln = failed_hr.Resolution;
+                            empty_reply.list = new List<SBar>();
+                            m_on_history_data(empty_reply);
+                        }
+                        catch (Exception e2)
+                        {
+                            SiAuto.Main.LogException(e2);
+                        }
+                    }
                 }
             }
             SiAuto.Main.LogDebug("leaving input loop");
