@@ -139,7 +139,8 @@ namespace MiroNo
                 {
                     if (arg.list == null)
                     {
-                        MessageReceived(this, arg);
+                        BufferEventArgs arg_1 = new BufferEventArgs(arg.Buffer.Take(iCount).ToArray(), iCount, PipeId);
+                        MessageReceived(this, arg_1);
                     }
                     else if (arg.list.Count > 0)
                     {
