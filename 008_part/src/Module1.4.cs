@@ -389,6 +389,11 @@ internal partial class Module1
 
         if (a == null || hFont == null || pText == null)
         {
+            if (flag && a != null)
+            {
+                ReleaseDC(null, a);
+            }
+
             result = -2147024809;
         }
         else
@@ -396,6 +401,11 @@ internal partial class Module1
             var num = (int)wcslen(pText);
             if (1 > num)
             {
+                if (flag)
+                {
+                    ReleaseDC(null, a);
+                }
+
                 result = 1;
             }
             else
