@@ -1168,7 +1168,7 @@ namespace PRILEDEX
 			}
 
 			if (null != contractList){
-				foreach (OEC.API.Contract newC in contractList){
+				foreach (OEC.API.Contract newC in contractList.Values){
 					c = (OEC.API.Contract)newC;
 					GetContrData(ref c, ref ContractData);
 					m_OnContractData(ContractData);
@@ -1868,9 +1868,9 @@ namespace PRILEDEX
 				return false;
 			}
 
-			// An empty search text asks for every contract of the kind
+			// Check symbol search text
 			if(strSymbol.Length == 0)
-				strSymbol = SYMLIST_ALL;
+				return false;
 
 			bool bRes = false;
 			// "*" enumerates every base contract of the kind. For options, base names are matched
@@ -2026,18 +2026,18 @@ namespace PRILEDEX
 
 		void RequestAllContracts()
 		{
-			RequestFutureContracts("");
-			RequestForexContracts("");
+			RequestFutureContracts(SYMLIST_ALL);
+			RequestForexContracts(SYMLIST_ALL);
             if (bOptListRequested)
             {
-                RequestOptionContracts("");
+                RequestOptionContracts(SYMLIST_ALL);
             }
 		}
 
 		void RequestAllFutures()
 		{
 			oecFutureContractList.Clear();
-			RequestFutureContracts("");
+			RequestFutureContracts(SYMLIST_ALL);
 		}
 
 		void RequestContrInfo() 
@@ -2055,10 +2055,10 @@ namespace PRILEDEX
 			ContrInfoRequested = true;
 
 			RequestAllFutures ();
-			RequestForexContracts("");
+			RequestForexContracts(SYMLIST_ALL);
 			if(bOptListRequested)
 			{
-				RequestOptionContracts("");
+				RequestOptionContracts(SYMLIST_ALL);
 			}
 		}
 
