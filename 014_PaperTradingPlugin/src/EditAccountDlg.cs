@@ -32,7 +32,7 @@ namespace PaperTrading.Plugin
             {
                 Data.Name = AccountName.Text;
                 Data.Balance = (double) BalanceValue.Value;
-                Data.Currency = CurrencyCombo.SelectedItem as string;
+                Data.Currency = CurrencyCombo.SelectedItem as string ?? Data.Currency;
             }
             else
             {
