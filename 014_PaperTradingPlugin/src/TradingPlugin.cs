@@ -279,7 +279,7 @@ namespace PaperTrading.Plugin
 
         #region MTPA_ITradingPlugin3 implementation
         /// <summary>
-        /// A null value means no additional params, and the first stored account is used.
+        /// A null value, or params without a default account, gives the first stored account.
         /// Accounts[0] throws when no account data is stored.
         /// </summary>
         private string AccountFromAddParams(object _add_params)
@@ -287,7 +287,8 @@ namespace PaperTrading.Plugin
             if (_add_params != null)
             {
                 var ap = AdditionalParams.FromString((string)_add_params);
-                return ap.DefaultAccount;
+                if (!string.IsNullOrEmpty(ap.DefaultAccount))
+                    return ap.DefaultAccount;
             } 
             // Position matters: this depends on the order AccountsInfoSerializer returns accounts
             // in.
