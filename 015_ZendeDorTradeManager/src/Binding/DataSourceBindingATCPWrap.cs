@@ -106,6 +106,8 @@ namespace ZendeDor.TradeManager.Binding
             foreach(T entity in entities)
             {
                 int place = index_of_entity(entity);
+                if (0 > place)
+                    continue;
                 if (need_change_position(Items[place], entity))
                 {
                     // Removed before the new place is searched, so the binary search sees a sorted
