@@ -46,11 +46,12 @@ namespace ZendeDor.TradeManager.Binding
         protected override void Dispose(bool disposed)
         {
             if (disposed)
-                return;
-
-            m_src.ReloadComplete -= _src_FinishDataChanging;
-            m_src.ReloadStart    -= _src_StartDataChanging;
-            m_src.Dispose();
+            {
+                m_src.ReloadComplete -= _src_FinishDataChanging;
+                m_src.ReloadStart    -= _src_StartDataChanging;
+                m_src.Dispose();
+            }
+            base.Dispose(disposed);
         }
         public event EventHandler ReloadStart
         {
