@@ -124,12 +124,13 @@ namespace ZendeDor.TradeManager.Context_Menu {
                 #region Public Methods and Operators
 
                 /// <summary>
-                /// Runs every command, including disabled ones. An exception stops the remaining
+                /// Runs every enabled command; disabled ones are skipped. An exception stops the remaining
                 /// commands.
                 /// </summary>
                 public void Execute() {
                     foreach (var command in m_impl) {
-                        command.Execute();
+                        if (command.Enabled)
+                            command.Execute();
                     }
                 }
 
