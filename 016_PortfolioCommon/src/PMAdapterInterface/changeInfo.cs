@@ -51,7 +51,7 @@ namespace PMAdapterInterface
             ulong res = (ulong)row;
             // columns in my grids aren't so many (max 2^16)
             res <<= 32;
-            res += (ulong)column;
+            res += (uint)column;
             return res;
         }
 
@@ -236,6 +236,7 @@ namespace PMAdapterInterface
         {
             if (object.ReferenceEquals(left, right))    return true;
             if (object.ReferenceEquals(left, null)) return false;
+            if (object.ReferenceEquals(right, null)) return false;
             if (left.StrategyID != right.StrategyID) return false;
             if (left.range != right.range) return false;
             return true;
@@ -269,7 +270,10 @@ namespace PMAdapterInterface
         public int CompareTo(GridRangeOwned other)
         {
             if (this == other) return 0;
-            return 1;
+            if (object.ReferenceEquals(other, null)) return 1;
+            if (StrategyID != other.StrategyID) return StrategyID < other.StrategyID ? -1 : 1;
+            if (range.From != other.range.From) return range.From < other.range.From ? -1 : 1;
+            return range.To < other.range.To ? -1 : 1;
         }
         #endregion
         #region IComparable Members
