@@ -49,7 +49,7 @@ namespace PortfolioCommon
                 var tmp = i.StrategyID >= cnt 
                     ? new SignalIdOwned(cnt - 1, i.Id) 
                     : i;
-                if (UpdateRange(ref tmp))
+                if (tmp.StrategyID >= 0 && UpdateRange(ref tmp))
                     s.Add(tmp);
             }
             selection = s;
