@@ -25,7 +25,9 @@ namespace PortfolioCommon
                 GridRangeOwned toChk = item;
 				if (item.ID >= stCount)
 				{
-					// With zero strategies this gives ID -1.
+					if (stCount == 0)
+						continue;	// no strategy left to own the range
+					// Remap to the last strategy.
 					toChk = new GridRangeOwned(stCount-1, item.Range);
 				}
 				if (UpdateRange(ref toChk))
