@@ -25,7 +25,7 @@ namespace PortfolioCommon
 		/// <summary>
 		/// With no stored default, the first item, "None", is used.
 		/// </summary>
-		public PrefCurrency() { m_value = RegistryUtils.LoadParam<string>(DefaultCurrencyKey, s_items[0]); }
+		public PrefCurrency() { string stored = RegistryUtils.LoadParam<string>(DefaultCurrencyKey, s_items[0]); m_value = s_items.Contains(stored) ? stored : s_items[0]; }
 
 		#region IPrefCurrency Members
 
