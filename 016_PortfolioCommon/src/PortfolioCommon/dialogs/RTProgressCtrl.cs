@@ -57,6 +57,11 @@ namespace PortfolioCommon.dialogs
             m_redraw_timer.Tick += new EventHandler((object sender, EventArgs args) => UpdateGrid());
             m_redraw_timer.Interval = 50;
             m_redraw_timer.Start();
+            Disposed += (object sender, EventArgs args) =>
+            {
+                m_redraw_timer.Stop();
+                m_redraw_timer.Dispose();
+            };
             GridControl.Selection.SelectionChanged += new RangeRegionChangedEventHandler(
                 (object sender, RangeRegionChangedEventArgs args) =>
                 {
