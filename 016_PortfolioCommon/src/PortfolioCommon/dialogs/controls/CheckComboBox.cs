@@ -24,8 +24,10 @@ namespace PortfolioCommon.dialogs.controls
 
 		void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
-			// The selected item must be a CheckComboBoxItem, or this cast throws.
-			CheckComboBoxItem selected_item = (CheckComboBoxItem)SelectedItem;
+			// Only a CheckComboBoxItem flips its state; other items or no selection are ignored.
+			CheckComboBoxItem selected_item = SelectedItem as CheckComboBoxItem;
+			if (selected_item == null)
+				return;
 			selected_item.CheckState = !selected_item.CheckState;
 			if (CheckStateChanged != null)
 				CheckStateChanged(selected_item, e);
