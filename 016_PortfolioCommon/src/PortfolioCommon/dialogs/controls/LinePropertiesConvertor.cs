@@ -156,6 +156,11 @@ namespace PortfolioCommon.dialogs.controls
 			// text "Visible, Black, Solid, 1" splits into four tokens.
 			char sep = culture.TextInfo.ListSeparator[0];
 			string[] tokens = s.Split(new Char[] { sep });
+			if (tokens.Length > 4)
+			{
+				// A custom colour's text may hold separators itself, so the colour takes every middle token.
+				tokens = new string[] { tokens[0], string.Join(sep.ToString(), tokens, 1, tokens.Length - 3), tokens[tokens.Length - 2], tokens[tokens.Length - 1] };
+			}
 
 			// Exactly four tokens are required: visibility, colour, style and width.
 			if (tokens.Length != 4)
