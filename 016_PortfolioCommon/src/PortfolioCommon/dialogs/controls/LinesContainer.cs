@@ -102,7 +102,7 @@ namespace PortfolioCommon.dialogs.controls
 
     /// <summary>
     /// Builds the four chart lines, all sharing m_time_line and the same performance source. With
-    /// no bars nothing is built and m_time_line is left as it was.
+    /// no bars the lines are built over an empty time line.
     /// </summary>
     void CreateLines()
     {
@@ -113,7 +113,7 @@ namespace PortfolioCommon.dialogs.controls
       lines.Clear();
       performance.Update();
       len = performance.Count;
-      if (len > 0)
+      if (len >= 0)
       {
         m_time_line = 0 < len ? performance.Select((PortfolioBarPerformance v) => new DateTime(v.TimeInTicks).ToOADate() ).ToList() : new List<double>();
         lines.Add(PerformanceLines.PerformanceValue.InitialCapital,
