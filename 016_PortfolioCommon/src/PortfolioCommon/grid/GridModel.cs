@@ -202,9 +202,9 @@ namespace PortfolioCommon.grid
 		{
 			ISymbolsGridSymbols symbols = _grid.Symbols;
 
-			// To is inclusive here, and RowIsEnd or ColumnIsEnd is not checked, unlike fill_range.
-			for (int i = _range.From.Row; i <= _range.To.Row; i++)
-				for (int j = _range.From.Column; j <= _range.To.Column; j++)
+			// To is inclusive here; a range open to the end runs to the grid's edge, as in fill_range.
+			for (int i = _range.From.Row; i < (_range.To.RowIsEnd ? _grid.RowCount : _range.To.Row + 1); i++)
+				for (int j = _range.From.Column; j < (_range.To.ColumnIsEnd ? _grid.ColumnCount : _range.To.Column + 1); j++)
 					symbols[i, j] = _symbol;
 		}
 
