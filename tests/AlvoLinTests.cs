@@ -80,6 +80,8 @@ namespace Tests
             var ap = Params(host.TraderAdditionalParams);
             Assert.Equal(Main, ap.Account);
             Assert.Equal(new[] { Hedge }, ap.GetAdditionalAccounts());
+            ap.SetAdditionalAccounts(new[] { "", Hedge });
+            Assert.Equal(new[] { "", Hedge }, ap.GetAdditionalAccounts());
             Assert.Equal((int)MTPA_OrdrTimeInForce.eMTPA_TIF_GTC, ap.TimeInForce);
 
             // Saved choices are kept by the defaults and shown again; cancel is the COM error 1.
@@ -103,7 +105,9 @@ namespace Tests
             log.WaitFor("OnAccountUpdates(\"" + Main + "\", " + MTPA_AccountAttribites.eMTPA_AA_None + ", 0)");
             log.WaitFor("OnAccountUpdates(\"" + Hedge + "\"");
             log.WaitFor("OnPositionUpdates(\"ENI\", \"" + Hedge + "\", " + MTPA_PositionAttribites.eMTPA_PA_MarketPositionValue);
-            log.WaitFor("OnOrderState(\"ENI\"", ", " + (working + 900000) + ", ", MTPA_OrdrsStatus.eMTPA_OS_Submitted.ToString());
+            var adopted = log.WaitFor("OnOrderState(\"ENI\"", ", " + (working + 900000) + ", ", MTPA_OrdrsStatus.eMTPA_OS_Submitted.ToString());
+            // An order placed elsewhere goes to the first account, under the name the host knows.
+            Assert.True(adopted.Contains("\"" + Main + "\"") || adopted.Contains("\"" + Hedge + "\""), adopted);
             host.Execute("accounts");
             log.WaitFor("Accounts [\"" + Main + "\", \"" + Hedge + "\"] AccountNames [\"Main\", \"Hedge\"]");
             host.Execute("disconnect");
@@ -148,15 +152,22 @@ namespace Tests
         {
             Connect();
             terminal.Quote("FIBM3", 27500, 27505, 27500);
+            host.Execute("subscribe FIBM3");
+            log.WaitFor("OnRealTime(\"FIBM3\"");
             host.Execute("place buy market 2 FIBM3 account=" + Main);
             log.WaitFor("OnOrderState(\"FIBM3\"", MTPA_OrdrsStatus.eMTPA_OS_Filled.ToString());
             log.WaitFor("OnPositionUpdates(\"FIBM3\", \"" + Main + "\", " + MTPA_PositionAttribites.eMTPA_PA_AvgEntryPrice + ", 27505)");
-            host.Execute("subscribe FIBM3");
             terminal.Quote("FIBM3", 27520, 27525, 27520);
             log.WaitFor("OnRealTime(\"FIBM3\", " + MTPA_RTPriceType.eMTPA_RTPT_Bid + ", 27520)");
             log.WaitFor("OnRealTime(\"FIBM3\", " + MTPA_RTPriceType.eMTPA_RTPT_Ask + ", 27525)");
             // Long 2 from 27505, valued at the bid 27520 with point value 5: 150.
             log.WaitFor("OnPositionUpdates(\"FIBM3\", \"" + Main + "\", " + MTPA_PositionAttribites.eMTPA_PA_OpenPL + ", 150)");
+            // A held symbol stays subscribed, so its position is still valued.
+            host.Execute("unsubscribe FIBM3");
+            host.Execute("subscribe ENI");
+            log.WaitFor("OnRealTime(\"ENI\"");
+            terminal.Quote("FIBM3", 27530, 27535, 27530);
+            log.WaitFor("OnPositionUpdates(\"FIBM3\", \"" + Main + "\", " + MTPA_PositionAttribites.eMTPA_PA_OpenPL + ", 250)");
         }
 
         [Fact]

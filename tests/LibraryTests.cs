@@ -33,6 +33,8 @@ namespace Tests
         {
             Assert.Equal(10.3, DoubleToFractional.ToFractional(10.375, 'h', 1), 6);
             Assert.Equal(10.375, DoubleToFractional.ToDecimal(10.3, 'h', 1), 6);
+            Assert.Equal(10.375, DoubleToFractional.ToDecimal(10.12, 'u', 1), 6);
+            Assert.Equal(1.25, DoubleToFractional.ToDecimal(1.25, 'm', 1), 6);
             Assert.Equal(-1.23, DoubleToFractional.ToFractional(-1.2345, 'm', 1), 6);
             Assert.Equal(0, DoubleToFractional.ToFractional(1.5, 'h', 0));
         }

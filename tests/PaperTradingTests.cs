@@ -170,6 +170,9 @@ namespace Tests
 
             WaitState(Place("place buy market 1 " + es + " account=NOBODY"), MTPA_OrdrsStatus.MTPA_ORDRSTATUS_REJECTED);
             WaitState(Place("place buy market 0 " + es), MTPA_OrdrsStatus.MTPA_ORDRSTATUS_REJECTED);
+            // Trader params without a default account leave the order to the first account.
+            host.TraderAdditionalParams = "";
+            WaitState(Place("place sell market 1 " + es), MTPA_OrdrsStatus.MTPA_ORDRSTATUS_FILLED);
         }
 
         [Fact]

@@ -109,6 +109,9 @@ namespace Tests
             ((Strategies)portfolio.Strategies).RemoveAt(0);
             env.EventsGenerators.GetGenerator(EventsID.StrategiesCollectionChange).Generate(new StrategyChangeInfo(0, ChangeType.Delete));
             Assert.Equal(new[] { Cells(0, 0, 0, 2, 0) }, Enumerable.Range(0, env.CurrentSymbols.Count).Select(i => env.CurrentSymbols[i]));
+            ((Strategies)portfolio.Strategies).RemoveAt(0);
+            env.EventsGenerators.GetGenerator(EventsID.StrategiesCollectionChange).Generate(new StrategyChangeInfo(0, ChangeType.Delete));
+            Assert.Equal(0, env.CurrentSymbols.Count);
         }
 
         class Agg : AggCommand
@@ -249,6 +252,9 @@ namespace Tests
             cell.Apply(env.CurrentSymbols, portfolio);
             Assert.Equal("EURUSD,YM | GBPUSD,YM | ,", portfolio.Strategies[1].Grid.ToString());
             Assert.Equal("ES, | NQ, | YM, | YM,", portfolio.Strategies[0].Grid.ToString());
+            env.DataMediator.SelectSymbols(new List<GridRangeOwned> { Cells(0, 1, 0, 1, -1) });
+            cell.Apply(env.CurrentSymbols, portfolio);
+            Assert.Equal("ES, | YM,YM | YM, | YM,", portfolio.Strategies[0].Grid.ToString());
             env.DataMediator.SelectInfSymbol(1, 0, 1);
             rows.Apply(env.CurrentSymbols, portfolio);
             Assert.Equal("EURUSD,ES | GBPUSD,NQ | ,GBPUSD", portfolio.Strategies[1].Grid.ToString());
