@@ -59,8 +59,8 @@ namespace Tests
             log.WaitFor("<- Complete(1)");
             host.Execute("history 2 FIBM3 day 1 " + Utc(now.Date.AddDays(-10)) + " " + Utc(now.AddMinutes(-1)) + " category=1");
             Assert.Contains("\"10 records\"", log.WaitFor("<- DataChanged(2, "));
-            Assert.Contains(log.Lines, l => l.StartsWith("   bar " + now.Date.AddDays(-1).ToString("yyyy-MM-dd")));
             log.WaitFor("<- Complete(2)");
+            Assert.Contains(log.Lines, l => l.StartsWith("   bar " + now.Date.AddDays(-1).ToString("yyyy-MM-dd")));
             host.Execute("history 3 ENI tick 1 " + Utc(now.AddHours(-1)) + " " + Utc(now.AddMinutes(-1)));
             log.WaitFor("<- Complete(3)");
             Assert.Empty(log.Matching("DataChanged(3,"));
