@@ -1057,15 +1057,15 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe int MonthCalSetRange(WTL.aan* calendar, uint dwFlags, _SYSTEMTIME* lpSysTimeArray)
+    internal static unsafe int DateTimePickerSetRange(WTL.aan* picker, uint dwFlags, _SYSTEMTIME* lpSysTimeArray)
     {
-        // Message 4100 is MCM_SETRANGE. lpSysTimeArray holds a minimum and a maximum, as chosen by
+        // Message 4100 is DTM_SETRANGE. lpSysTimeArray holds a minimum and a maximum, as chosen by
         // dwFlags.
-        return SendMessage(*(HWND__**)calendar, 4100u, dwFlags, (int)lpSysTimeArray);
+        return SendMessage(*(HWND__**)picker, 4100u, dwFlags, (int)lpSysTimeArray);
     }
 
-    internal static unsafe uint MonthCalGetCurSel(WTL.aan* calendar, _SYSTEMTIME* lpSysTime)
+    internal static unsafe uint DateTimePickerGetSystemTime(WTL.aan* picker, _SYSTEMTIME* lpSysTime)
     {
-        return (uint)SendMessage(*(HWND__**)calendar, 4097u, 0u, (int)lpSysTime);
+        return (uint)SendMessage(*(HWND__**)picker, 4097u, 0u, (int)lpSysTime);
     }
 }
