@@ -534,20 +534,20 @@ namespace MiroNo
                     if (item.GetType() == typeof(PortfolioRequest))
                     {
                         OnRtData(new List<AccountListRefresh>());
-                        string aut = string.Format("init P All\r\ninit PF\r\n");
+                        string command = string.Format("init P All\r\ninit PF\r\n");
 
-                        socket_engine.Send(aut);
+                        socket_engine.Send(command);
                     }
                     else if (item.GetType() == typeof(OrderRequest))
                     {
                         OnRtData(new List<AccountListRefresh>());
                         // The order stream is stopped before it is re-initialised.
-                        string aut = string.Format("stop O\r\n");
+                        string command = string.Format("stop O\r\n");
 
-                        socket_engine.Send(aut);
-                        aut = string.Format("init O\r\ninit OF\r\n");
+                        socket_engine.Send(command);
+                        command = string.Format("init O\r\ninit OF\r\n");
 
-                        socket_engine.Send(aut);
+                        socket_engine.Send(command);
                     }
                     else if (item.GetType() == typeof(RealTimeRequest))
                     {
@@ -570,19 +570,19 @@ namespace MiroNo
                                 List<RealTimeRequest> aa = new List<RealTimeRequest>();
                                 aa.Add(rt);
                                 m_real_time_map[rt.symbol] = aa;
-                                string aut;
+                                string command;
                                 // Forex symbols are wrapped in '$', all others in '?'.
                                 if (IWUtils.GetIWCategory(rt.category).Contains("FOREX"))
                                 {
-                                    aut = string.Format("init ${0}$\r\ninit HL\r\n", rt.symbol);
-                                    SiAuto.Main.LogDebug(aut);
+                                    command = string.Format("init ${0}$\r\ninit HL\r\n", rt.symbol);
+                                    SiAuto.Main.LogDebug(command);
                                 }
                                 else
                                 {
-                                    aut = string.Format("init ?{0}?\r\ninit HL\r\n", rt.symbol);
-                                    SiAuto.Main.LogDebug(aut);
+                                    command = string.Format("init ?{0}?\r\ninit HL\r\n", rt.symbol);
+                                    SiAuto.Main.LogDebug(command);
                                 }
-                                socket_engine.Send(aut);
+                                socket_engine.Send(command);
                                 
                             }
 
@@ -597,8 +597,8 @@ namespace MiroNo
                                 // symbol leaves, wrapped as that subscriber's init was.
                                 if (m_real_time_map[rt.symbol].Count == 1)
                                 {
-                                    string aut = string.Format(IWUtils.GetIWCategory(m_real_time_map[rt.symbol][0].category).Contains("FOREX") ? "stop ${0}$\r\n" : "stop ?{0}?\r\n", rt.symbol);
-                                    socket_engine.Send(aut);
+                                    string command = string.Format(IWUtils.GetIWCategory(m_real_time_map[rt.symbol][0].category).Contains("FOREX") ? "stop ${0}$\r\n" : "stop ?{0}?\r\n", rt.symbol);
+                                    socket_engine.Send(command);
 
                                     m_real_time_map[rt.symbol].Remove(rt);
                                     List<RealTimeRequest> a;
