@@ -1169,7 +1169,7 @@ namespace PRILEDEX
 
 			if (null != contractList){
 				foreach (OEC.API.Contract newC in contractList.Values){
-					c = (OEC.API.Contract)newC;
+					c = newC;
 					GetContrData(ref c, ref ContractData);
 					m_OnContractData(ContractData);
 				}
