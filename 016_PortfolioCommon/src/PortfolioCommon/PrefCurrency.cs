@@ -23,7 +23,7 @@ namespace PortfolioCommon
 		public static void SaveAsDefault(string value) { RegistryUtils.SaveParam<string>(DefaultCurrencyKey, value); }
 
 		/// <summary>
-		/// With no stored default, the first item, "None", is used.
+		/// With no stored default, or one not in the list, the first item, "None", is used.
 		/// </summary>
 		public PrefCurrency() { string stored = RegistryUtils.LoadParam<string>(DefaultCurrencyKey, s_items[0]); m_value = s_items.Contains(stored) ? stored : s_items[0]; }
 
