@@ -13,8 +13,8 @@ namespace PortfolioCommon
         #region ICurrentSymbolFacade Members
         /// <summary>
         /// Keeps the selection valid after strategies or rows were removed: IDs past the end go to
-        /// the last strategy, ranges starting past the last row are dropped and those reaching past
-        /// it are clipped. With 4 rows, rows 2 to 9 become 2 to 3.
+        /// the last strategy (or are dropped when none is left), ranges starting past the last row
+        /// are dropped and those reaching past it are clipped. With 4 rows, rows 2 to 9 become 2 to 3.
         /// </summary>
         public void Update()
         {
