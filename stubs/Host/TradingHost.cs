@@ -100,7 +100,7 @@ namespace Host
                     Print("PlaceOrder -> " + plugin3.PlaceOrder(0, a[3], Option(a, "account"), TraderAdditionalParams, Order(a)));
                     break;
                 case "modify":
-                    var order = new MTPA_SOrder3 { Quantity = int.Parse(a[1]), LimitPrice = Number(Option(a, "limit") ?? "0"), StopPrice = Number(Option(a, "stop") ?? "0") };
+                    var order = new MTPA_SOrder3 { Quantity = int.Parse(a[1]), LimitPrice = Number(Option(a, "limit", "0")), StopPrice = Number(Option(a, "stop", "0")) };
                     ((MTPA_ITradingPluginOrders3Modify)m_plugin).ModifyOrder(0, int.Parse(a[0]), Option(a, "symbol"), Option(a, "account"), TraderAdditionalParams, order,
                         MTPA_ModifiableOrderFields.fQty | MTPA_ModifiableOrderFields.fPrice);
                     break;
@@ -172,8 +172,8 @@ namespace Host
                     : a[1] == "stoplimit" ? MTPA_OrdrCtgry.eMTPA_OC_StopLimit : MTPA_OrdrCtgry.eMTPA_OC_Market,
                 Type = MTPA_OrdrType.eMTPA_OT_Entry,
                 Quantity = int.Parse(a[2]),
-                LimitPrice = Number(Option(a, "limit") ?? "0"),
-                StopPrice = Number(Option(a, "stop") ?? "0"),
+                LimitPrice = Number(Option(a, "limit", "0")),
+                StopPrice = Number(Option(a, "stop", "0")),
                 TIFType = MTPA_OrdrTimeInForce.eMTPA_TIF_DAY,
                 FromEntryID = -1
             };
