@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Host;
 using IxteTo.DataFeeds;
@@ -141,11 +142,13 @@ namespace Tests
         }
 
         [Fact]
-        public void DomSubscriptionReturnsOnceOnline()
+        public void DomSubscriptionReturnsOnceOnlineOrAfterAWaitOffline()
         {
             host.Execute("dom 6 ENI");
             var lines = log.Lines.ToList();
             Assert.True(lines.FindIndex(l => l.Contains(ConnectionStatus.CS_CONNECTING.ToString())) < lines.IndexOf("SubscribeDOM returned"));
+            host.Close();
+            Assert.True(Task.Run(() => host.Execute("dom 7 ENI")).Wait(30000), "SubscribeDOM on an offline feed returns");
         }
     }
 }

@@ -543,20 +543,21 @@ namespace NorveNix
 
         /// <summary>
         /// Order matters: the engine stops producing first, then the flag is cleared and a null
-        /// item wakes the blocked Dequeue so Join can return.
+        /// item wakes the blocked Dequeue so Join can return. The sinks are released last, once
+        /// no thread calls them.
         /// </summary>
         public void Unadvise()
         {
+            engine.Shutdown();
+            this.bThreadActive = false;
+            m_OutputQueue.Enqueue(null);
+            m_OutputThread.Join();
+
             IxteTo.Utils.ReleaseComRef<ItsSupplierListener>(ref m_sink);
 
             SiAuto.Main.LogDebug("Trying to release refs");
 
             this.ReleaseCom();
-
-            engine.Shutdown();
-            this.bThreadActive = false;
-            m_OutputQueue.Enqueue(null);
-            m_OutputThread.Join();
         }
 
         #endregion
@@ -839,12 +840,13 @@ namespace NorveNix
         #region ItsSupplierDOM Members
 
         /// <summary>
-        /// Polls every 50 ms and pumps Windows messages so the UI stays responsive; it returns only
-        /// when the engine reports online and never times out.
+        /// Polls every 50 ms and pumps Windows messages so the UI stays responsive; it returns when
+        /// the engine reports online, or after 10 seconds offline.
         /// </summary>
         void DoWaitOnlineBlocking()
         {
-            while (engine.m_FeedState != FeedState.CONNECTION_ONLINE)
+            DateTime until = DateTime.UtcNow.AddSeconds(10);
+            while (engine.m_FeedState != FeedState.CONNECTION_ONLINE && DateTime.UtcNow < until)
             {
                 Thread.Sleep(50);
                 Application.DoEvents();
