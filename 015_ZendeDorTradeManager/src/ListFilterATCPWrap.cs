@@ -164,14 +164,15 @@ namespace ZendeDor.TradeManager
         }
 
         /// <summary>
-        /// Re-inserts a snapshot of the current items, so each one ends up in the list twice.
+        /// Adds the converter's full list of entries; a converter without one (All is null) adds
+        /// nothing, and the entries come with the filter's change events.
         /// </summary>
         public void Load()
         {
-            var values = Values;
-            foreach(T obj in values)
+            var values = m_converter.All ?? new object[0];
+            foreach(object obj in values)
             {
-                _add_impl(obj);
+                _add_impl(_create_obj(obj));
             }
         }
         #endregion
